@@ -1,0 +1,41 @@
+using UnityEngine;
+using UnityEngine.Rendering;
+using UnityEngine.Rendering.Universal;
+using UnityEngine.Audio;
+using UnityEngine.UI;
+
+public class OptionShadow : OptionBaseScript<bool>
+{
+	[SerializeField]
+	private Toggle shadowToggle1;
+	[SerializeField]
+    private Toggle shadowToggle2;
+
+	void Awake()
+	{
+		load();
+		if (value)
+		{
+			shadowToggle1.isOn = true;
+		}
+		else
+		{
+			shadowToggle2.isOn = true;
+		}
+		change(value);
+	}
+
+    public void change(bool b)
+    {
+        value = b;
+        if (value)
+        {
+            QualitySettings.SetQualityLevel(1);
+        }
+        else
+        {
+            QualitySettings.SetQualityLevel(0);
+        }
+        save();
+    }
+}

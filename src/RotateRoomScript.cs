@@ -1,0 +1,55 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class RotateRoomScript : MonoBehaviour
+{
+    [SerializeField]
+    private GameObject targetObject;
+    [SerializeField]
+    private float duration = 1f;
+    [SerializeField]
+    private float rotationValue = 90f;
+
+    bool roration = false;
+
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+
+    public void rotateRoom()
+    {
+        if(roration== false)
+        {
+            StartCoroutine(rotateCroutine());
+        }
+    }
+
+    private IEnumerator rotateCroutine()
+    {
+        roration = true;
+        //start時点のY軸
+        float _y_s = this.transform.eulerAngles.y;
+        //start時点のｙ+回転させる値
+        float _y_e = this.transform.eulerAngles.y + rotationValue; 
+        //ディレイ時間計算用
+        float _time = 0f;
+        //while文でディレイ時間を経過させる
+        while (_time <= duration)
+        {
+            _time += Time.deltaTime;
+            targetObject.transform.eulerAngles 
+                = new Vector3(this.transform.eulerAngles.x, EasingFloat.CubicInOut(_time, duration, _y_s, _y_e), this.transform.eulerAngles.z);
+            yield return null;
+        }
+        roration = false;
+        yield return true;
+    }
+    
+
+
+}

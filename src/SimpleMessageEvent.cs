@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class SimpleMessageEvent : GameEvent
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}
