@@ -103,7 +103,7 @@ public class EventContentScriptalObject : BaseContentScriptableObject
 
     public void activeEvent(EventScriptableObject _eventSO)
     {
-        if (_eventSO.stateType != EventScriptableObject.StateType.Inactive)
+        if (_eventSO.stateType != EventScriptableObject.StateType.NonActive)
         {
             return;
         }
@@ -163,7 +163,7 @@ public class EventContentScriptalObject : BaseContentScriptableObject
             {
                 foreach (EventScriptableObject coeSO in paSO.coEventList)
                 {
-                    if (coeSO.stateType == EventScriptableObject.StateType.Inactive)
+                    if (coeSO.stateType == EventScriptableObject.StateType.NonActive)
                     {
                         activeEvent(coeSO);
                         _do = false;

@@ -21,7 +21,7 @@ public class RayCastItemObject : RayCastObjectBase
         {
             return;
         }
-        ItemManager.Instance.addItem(itemSO);
+        ItemManager.Instance.addItem(itemSO, 1);
         // Hides the object if the item is now possessed.
         checkActive();
     }
