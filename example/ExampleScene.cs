@@ -19,16 +19,21 @@ public class ExampleScene
     public TextMeshProUGUI talkText;
     public MyCommandController opening;
 
-    public static ExampleScene Build()
+    /// <summary>The level's singletons and UI, and the opening chain unless told otherwise.</summary>
+    public static ExampleScene Build(bool opening = true)
     {
         var scene = new ExampleScene();
-        Host.BuildScene(scene.Make);
+        Host.BuildScene(() =>
+        {
+            scene.Make(opening);
+            if (opening) scene.MakeOpening();
+        });
         return scene;
     }
 
-    static AudioClip Clip(string name, float seconds) => AudioClip.Create(name, (int)(44100 * seconds), 1, 44100, false);
+    public static AudioClip Clip(string name, float seconds) => AudioClip.Create(name, (int)(44100 * seconds), 1, 44100, false);
 
-    static GameObject UI(string name, Transform parent, Vector2 position, Vector2 size)
+    public static GameObject UI(string name, Transform parent, Vector2 position, Vector2 size)
     {
         GameObject go = Host.Object(name, parent);
         Host.Add<RectTransform>(go, new { m_SizeDelta = size });
@@ -36,10 +41,10 @@ public class ExampleScene
         return go;
     }
 
-    static T Step<T>(Transform chain, string name, object fields = null) where T : MyCommandBase
+    public static T Step<T>(Transform chain, string name, object fields = null) where T : MyCommandBase
         => Host.Add<T>(Host.Object(name, chain), fields);
 
-    static MyTalkCommands Talk(Transform chain, string name, string message, params string[] lines)
+    public static MyTalkCommands Talk(Transform chain, string name, string message, params string[] lines)
     {
         GameObject go = Host.Object(name, chain);
         var subs = new List<SubCommandBase>();
@@ -47,7 +52,7 @@ public class ExampleScene
         return Host.Add<MyTalkCommands>(go, new { message, subCommandBases = subs });
     }
 
-    void Make()
+    void Make(bool opening)
     {
         apple = Host.Asset<ItemScriptableObject>("Apple", new { initialItemName = "Apple", guid = "item-apple" });
         strength = Host.Asset<GlobalVariableIntScriptableObject>("Strength", new { guid = "gv-strength", save = true, maxValueCheckFlag = true, maxValue = 99 });
@@ -83,8 +88,12 @@ public class ExampleScene
         Host.Add<MenuUIScript>(menu, new { buttons = menuButtons, audioClip = Clip("click", 0.2f), barFadeTime = 0.25f });
 
         GameObject fade = UI("FadeUI", canvas, new Vector2(960, 540), new Vector2(1920, 1080));
+        Host.Add<CanvasGroup>(fade, new { alpha = opening ? 1f : 0f, blocksRaycasts = false });
         Host.Add<FadeUIScript>(fade);
+    }
 
+    void MakeOpening()
+    {
         Transform chain = Host.Object("OpeningEvent").transform;
         MySaveLoad save = Step<MySaveLoad>(chain, "Save", new { sVType = MySaveLoad.SVType.SAVE });
 

@@ -1,15 +1,22 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using MyCommands;
 using StandIn;
+using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>A fresh engine for each test: no objects, time at zero, a temporary save folder (left behind: a save thread may still be writing).</summary>
+/// <summary>
+/// A fresh engine for each test: no objects, time at zero, a temporary save folder (left behind:
+/// a save thread may still be writing). Helpers build what a scene file would hold.
+/// </summary>
 public abstract class Play : IDisposable
 {
     protected readonly StringWriter output = new StringWriter();
     protected readonly string folder = Path.Combine(Path.GetTempPath(), "standin-" + Guid.NewGuid().ToString("N"));
+    protected readonly List<string> calls = new List<string>();
 
     protected Play()
     {
@@ -25,10 +32,69 @@ public abstract class Play : IDisposable
         Host.Out = Console.Out;
     }
 
+    protected string Log => output.ToString();
+
     /// <summary>Presses a key for a frame, then runs frames until the condition holds.</summary>
-    protected static void Answer(UnityEngine.KeyCode key, Func<bool> then)
+    protected static void Answer(KeyCode key, Func<bool> then)
     {
         Host.Press(key);
         Assert.True(Host.RunUntil(then), "nothing came of " + key);
+    }
+
+    protected static T Step<T>(object fields = null) where T : MyCommandBase => ExampleScene.Step<T>(null, typeof(T).Name, fields);
+    protected static T Sub<T>(object fields = null) where T : SubCommandBase => Host.Add<T>(new GameObject(typeof(T).Name), fields);
+    protected static MySubCommands Subs(params SubCommandBase[] subs)
+        => Step<MySubCommands>(new { subCommandBases = new List<SubCommandBase>(subs) });
+
+    /// <summary>A controller with the steps linked after it in order.</summary>
+    protected static MyCommandController Chain(params MyCommandBase[] steps)
+    {
+        var controller = Host.Add<MyCommandController>(new GameObject("Chain"));
+        Link(controller, steps);
+        return controller;
+    }
+
+    protected static void Link(MyCommandBase first, params MyCommandBase[] steps)
+    {
+        foreach (MyCommandBase step in steps)
+        {
+            first.nextCommand = step;
+            first = step;
+        }
+    }
+
+    protected static void RunChain(MyCommandController chain, float maxSeconds = 30)
+    {
+        chain.ExecuteCommand();
+        Assert.True(Host.RunUntil(() => !chain.runtime, maxSeconds), "the chain did not end");
+    }
+
+    /// <summary>A step that notes its name in calls when it runs.</summary>
+    protected MySubCommands Mark(string name)
+    {
+        var unityEvent = Sub<SubUnityEvent>();
+        MySubCommands step = Subs(unityEvent);
+        Host.Fill(unityEvent, new { unityEvent = new UnityEngine.Events.UnityEvent() });
+        Host.Listen(Field<UnityEngine.Events.UnityEvent>(unityEvent, "unityEvent"), (UnityEngine.Events.UnityAction)(() => calls.Add(name)));
+        return step;
+    }
+
+    /// <summary>A GameEvent that notes its name in calls when raised, through a listener.</summary>
+    protected GameEvent Raised(string name)
+    {
+        GameEvent gameEvent = Host.Asset<GameEvent>(name);
+        var listener = Host.Add<GameEventListener>(new GameObject(name + "Listener"), new { Event = gameEvent });
+        listener.Response.AddListener(() => calls.Add(name));
+        return gameEvent;
+    }
+
+    protected static T Field<T>(object target, string name)
+    {
+        for (Type t = target.GetType(); t != null; t = t.BaseType)
+        {
+            var f = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+            if (f != null) return (T)f.GetValue(target);
+        }
+        throw new MissingFieldException(name);
     }
 }
