@@ -42,6 +42,11 @@ public abstract class GlobalVariableBaseScriptableObject<T> : GlobalVariableCore
         }
     }
 
+    public override void resetData()
+    {
+        value = initialValue;
+    }
+
     public void setinitialValue( T _value)
     {
         initialValue = _value;

@@ -12,6 +12,10 @@ public class GlobalVariableContentScriptableObject : BaseContentScriptableObject
 
     public  override void Reset()
     {
+        foreach (GlobalVariableCoreScriptableObject globalVariable in list)
+        {
+            globalVariable.resetData();
+        }
     }
 
     public override void Save()

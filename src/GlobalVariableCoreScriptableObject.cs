@@ -28,5 +28,6 @@ public abstract class GlobalVariableCoreScriptableObject : ScriptableObject
 
     public virtual void saveData() {  }
     public virtual void loadData() {  }
+    public virtual void resetData() {  }
 
 }
