@@ -90,6 +90,7 @@ public static class Program
     public static string Read()
     {
         var lines = new List<string>();
+        var texts = new List<string>();
         var labels = new HashSet<TMP_Text>();
         foreach (Button b in UnityEngine.Object.FindObjectsByType<Button>(FindObjectsInactive.Exclude, FindObjectsSortMode.None))
         {
@@ -103,8 +104,8 @@ public static class Program
         {
             if (labels.Contains(text) || Alpha(text) < 0.01f) continue;
             string visible = text.text.Substring(0, Math.Min(text.text.Length, Math.Max(0, text.maxVisibleCharacters)));
-            if (visible != "") lines.Insert(0, "\"" + visible + "\"");
+            if (visible != "") texts.Add("\"" + visible + "\"");
         }
-        return string.Concat(lines.Select(l => l + "\n"));
+        return string.Concat(texts.Concat(lines).Select(l => l + "\n"));
     }
 }

@@ -42,13 +42,13 @@ public class RayCastMemoObject : RayCastObjectBase
         // Requires GameManager.checkObject to be set.
         if(this.gameObject.transform.position.y > GameManager.Instance.checkObject.characterSO.height * 0.012f){
             Debug.Log("Memo Height_NG");
-            MyCommands.MyCommandExecuter.Instance.ExecuteTalkCommand("height", GameManager.Instance.checkObject.gameObject);
+            MyCommands.MyCommandExecuter.Instance.ExecuteTalkCommand("height", true, GameManager.Instance.checkObject.gameObject);
             return;
         }
 
         // Too heavy only if weight exceeds power; an equal value passes.
         if(memoSO.weight > GameManager.Instance.checkObject.characterSO.power){
-            MyCommands.MyCommandExecuter.Instance.ExecuteTalkCommand("weight",GameManager.Instance.checkObject.gameObject);
+            MyCommands.MyCommandExecuter.Instance.ExecuteTalkCommand("weight", true, GameManager.Instance.checkObject.gameObject);
             return;
         }
         checkEvent.Invoke();
@@ -68,7 +68,7 @@ public class RayCastMemoObject : RayCastObjectBase
     {
         // An empty talkMessage does nothing.
         if(talkMessage !=""){
-            MyCommands.MyCommandExecuter.Instance.ExecuteTalkCommand(talkMessage,GameManager.Instance.checkObject.gameObject);
+            MyCommands.MyCommandExecuter.Instance.ExecuteTalkCommand(talkMessage, true, GameManager.Instance.checkObject.gameObject);
         }
     }
 }

@@ -83,6 +83,7 @@ namespace UnityEngine
                 foreach (Transform c in old.children) { c.parentT = rt; rt.children.Add(c); }
                 go.components[0] = rt;
                 go.tr = rt;
+                if (fields != null) Serialization.Fill(rt, fields);
                 return rt;
             }
             var component = (Component)Activator.CreateInstance(type, true);
