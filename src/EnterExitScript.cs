@@ -50,9 +50,6 @@ public class EnterExitScript : MonoBehaviour
 
             // The entry still counts when no controller exists; only registration is skipped.
             InteractionController.Instance?.addTarget(this);
-
-
-            enterEvent.Invoke();
         }
     }
 

@@ -108,6 +108,11 @@ public class InteractionController : SingletonMonoBehaviour<InteractionControlle
             }
         }
 
+        if (nearScript != null)
+        {
+            nearScript.raise();
+        }
+
         // Reset after every search, so the next call starts from float.MaxValue.
         distance = float.MaxValue;
         nearScript = null;

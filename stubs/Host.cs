@@ -107,6 +107,5 @@ namespace StandIn
         public static string ProductName { get => Application.productName; set => Application.productName = value; }
         public static string Version { get => Application.version; set => Application.version = value; }
         public static RuntimePlatform Platform { get => Application.platform; set => Application.platform = value; }
-        public static void DefineLayer(int layer, string name) => LayerMask.Define(layer, name);
     }
 }

@@ -142,16 +142,25 @@ namespace UnityEngine
         public static int GetQualityLevel() => level;
     }
 
+    /// <summary>Layer names come from the project's settings (ProjectSettings/TagManager.txt beside the program).</summary>
     public struct LayerMask
     {
-        static readonly List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-        internal static void Define(int layer, string name)
+        static string[] names;
+
+        static string[] Names()
         {
-            while (names.Count <= layer) names.Add("");
-            names[layer] = name;
+            if (names != null) return names;
+            var list = new string[32];
+            string file = Path.Combine(AppContext.BaseDirectory, "ProjectSettings", "TagManager.txt");
+            foreach (string line in File.Exists(file) ? File.ReadAllLines(file) : new[] { "0 Default", "5 UI" })
+            {
+                string[] parts = line.Split(new[] { ' ' }, 2);
+                if (parts.Length == 2 && int.TryParse(parts[0], out int index)) list[index] = parts[1].Trim();
+            }
+            return names = list;
         }
-        public static int NameToLayer(string layerName) => string.IsNullOrEmpty(layerName) ? -1 : names.IndexOf(layerName);
-        public static string LayerToName(int layer) => layer >= 0 && layer < names.Count ? names[layer] : "";
+
+        public static int NameToLayer(string layerName) => string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(Names(), layerName);
     }
 
     /// <summary>Scene-view drawing; there is no scene view here, so it draws nothing.</summary>
