@@ -85,7 +85,7 @@ public class BoardTests : Play
         Assert.True(Cell(6, 2).transform.localPosition == new Vector3(0.075f - 0.06f, 0, -0.09f + 0.18f));
         Assert.Same(pieces["PW"], Cell(3, 5).pieceScripts);
         Assert.True(pieces["PW"].transform.position == Cell(3, 5).transform.position);
-        Assert.Single(Enumerable.Range(0, 7).Where(c => Cell(c, 1).pieceScripts == pieces["OW"]));
+        Assert.Single(Enumerable.Range(0, 7), c => Cell(c, 1).pieceScripts == pieces["OW"]);
         Assert.Null(Cell(6, 2).pieceScripts);
         Assert.Null(Cell(2, 5).pieceScripts);
         Assert.Equal("x03", winText.text);
