@@ -54,7 +54,6 @@ namespace UnityEngine
         }
 
         public void SetTrigger(string name) => triggers.Add(name);
-        public void ResetTrigger(string name) => triggers.Remove(name);
         public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => bools.TryGetValue(name, out bool b) && b;
         public void SetLayerWeight(int layerIndex, float weight) => layerWeights[layerIndex] = weight;

@@ -13,7 +13,6 @@ namespace UnityEngine
         public Vector2(float x, float y) { this.x = x; this.y = y; }
         public static Vector2 zero => new Vector2(0, 0);
         public static Vector2 one => new Vector2(1, 1);
-        public float magnitude => Mathf.Sqrt(x * x + y * y);
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
@@ -55,7 +54,6 @@ namespace UnityEngine
         public static Vector3 up => new Vector3(0, 1, 0);
         public static Vector3 down => new Vector3(0, -1, 0);
         public static Vector3 right => new Vector3(1, 0, 0);
-        public static Vector3 left => new Vector3(-1, 0, 0);
         public static Vector3 forward => new Vector3(0, 0, 1);
         public static Vector3 back => new Vector3(0, 0, -1);
         public float sqrMagnitude => x * x + y * y + z * z;
@@ -231,7 +229,6 @@ namespace UnityEngine
         public static Color magenta => new Color(1, 0, 1, 1);
         public static Color yellow => new Color(1, 0.92156863f, 0.015686275f, 1);
         public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1);
-        public static Color clear => new Color(0, 0, 0, 0);
         public static bool operator ==(Color lhs, Color rhs) => lhs.r == rhs.r && lhs.g == rhs.g && lhs.b == rhs.b && lhs.a == rhs.a;
         public static bool operator !=(Color lhs, Color rhs) => !(lhs == rhs);
         public override bool Equals(object other) => other is Color c && this == c;
@@ -315,7 +312,6 @@ namespace UnityEngine
         public static float Pow(float f, float p) => (float)Math.Pow(f, p);
         public static int Max(int a, int b) => Math.Max(a, b);
         public static float Max(float a, float b) => Math.Max(a, b);
-        public static float Min(float a, float b) => Math.Min(a, b);
     }
 
     public static class Random
@@ -328,6 +324,5 @@ namespace UnityEngine
         /// <summary>The maximum is excluded; an empty range gives the minimum.</summary>
         public static int Range(int minInclusive, int maxExclusive)
             => maxExclusive > minInclusive ? rng.Next(minInclusive, maxExclusive) : minInclusive;
-        public static float value => Range(0f, 1f);
     }
 }

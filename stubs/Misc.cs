@@ -10,18 +10,16 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float timeScale { get; set; } = 1;
         public static int frameCount { get; private set; }
         internal static void Advance(float dt)
         {
-            unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
             frameCount++;
         }
-        internal static void Reset() { deltaTime = unscaledDeltaTime = time = 0; timeScale = 1; frameCount = 0; }
+        internal static void Reset() { deltaTime = time = 0; timeScale = 1; frameCount = 0; }
     }
 
     public enum KeyCode
@@ -45,9 +43,7 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
-        public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
-        public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
 
         internal static void Press(KeyCode key) => nextDown.Add(key);
         internal static void Release(KeyCode key) => nextUp.Add(key);
@@ -97,7 +93,6 @@ namespace UnityEngine
         public static RuntimePlatform platform { get; internal set; } = RuntimePlatform.LinuxPlayer;
         public static string productName { get; internal set; } = "Game";
         public static string version { get; internal set; } = "1.0";
-        public static bool isPlaying => true;
         internal static bool quitRequested;
         public static void Quit() => quitRequested = true;
     }

@@ -72,7 +72,6 @@ namespace UnityEngine
         }
 
         public Transform transform => tr;
-        public GameObject gameObject => this;
         public bool activeSelf => activeFlag;
         public bool activeInHierarchy
         {
@@ -94,7 +93,6 @@ namespace UnityEngine
             => Engine.Live().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
 
         public T AddComponent<T>() where T : Component => (T)Engine.AddComponent(this, typeof(T), null);
-        public Component AddComponent(Type componentType) => Engine.AddComponent(this, componentType, null);
         public void SetActive(bool value) => Engine.SetActive(this, value);
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();

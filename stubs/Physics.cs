@@ -60,7 +60,6 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
         public Vector3 impulse { get; internal set; }
-        public Vector3 relativeVelocity { get; internal set; }
     }
 
     public struct RaycastHit
@@ -125,8 +124,8 @@ namespace UnityEngine
                         Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
                         Vector3 rel = (ra != null ? ra.velocity : Vector3.zero) - (rb != null ? rb.velocity : Vector3.zero);
                         float mass = ra != null && rb != null ? ra.mass * rb.mass / (ra.mass + rb.mass) : (ra ?? rb).mass;
-                        Engine.SendAll(a.gameObject, "OnCollisionEnter", new Collision { collider = b, relativeVelocity = rel, impulse = rel * mass });
-                        Engine.SendAll(b.gameObject, "OnCollisionEnter", new Collision { collider = a, relativeVelocity = -rel, impulse = rel * mass });
+                        Engine.SendAll(a.gameObject, "OnCollisionEnter", new Collision { collider = b, impulse = rel * mass });
+                        Engine.SendAll(b.gameObject, "OnCollisionEnter", new Collision { collider = a, impulse = rel * mass });
                     }
                 }
             }

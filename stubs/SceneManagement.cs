@@ -24,9 +24,7 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         static readonly List<(string, AsyncOperation)> pending = new List<(string, AsyncOperation)>();
-        static Scene active;
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static Scene GetActiveScene() => active;
 
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
@@ -42,7 +40,7 @@ namespace UnityEngine.SceneManagement
             {
                 pending.RemoveAt(0);
                 Engine.UnloadScene();
-                active = new Scene { name = sceneName };
+                var active = new Scene { name = sceneName };
                 StandIn.Host.BuildScene(() => sceneLoaded?.Invoke(active, LoadSceneMode.Single));
                 op.isDone = true;
             }
