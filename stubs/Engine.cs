@@ -40,8 +40,6 @@ namespace UnityEngine
             return m;
         }
 
-        internal static bool HasMessage(Object target, string name) => Message(target.GetType(), name) != null;
-
         /// <summary>Calls a message by name; an exception is logged, as the engine does.</summary>
         internal static void Send(Object target, string name, object arg = null)
         {
@@ -102,7 +100,6 @@ namespace UnityEngine
             if (fields != null) Serialization.Fill(asset, fields);
             assets.Add(asset);
             if (!enable) return asset;
-            if (asset is ISerializationCallbackReceiver receiver && fields != null) receiver.OnAfterDeserialize();
             Send(asset, "Awake");
             Send(asset, "OnEnable");
             return asset;
@@ -191,6 +188,11 @@ namespace UnityEngine
         {
             List<GameObject> built = loading;
             loading = null;
+            Wake(built);
+        }
+
+        static void Wake(List<GameObject> built)
+        {
             foreach (GameObject g in built)
             {
                 if (!g.activeInHierarchy) continue;
@@ -223,9 +225,6 @@ namespace UnityEngine
                 if (pair.Key is Component from && !(from is Transform)) Serialization.CopyFields(from, (Component)pair.Value, map);
             }
             clone.name = source.name + "(Clone)";
-            Vector3 lpos = clone.tr.lp;
-            Quaternion lrot = clone.tr.lr;
-            Vector3 lscale = clone.tr.ls;
             clone.tr.parentT = parent;
             parent?.children.Add(clone.tr);
             if (parent == null)
@@ -233,19 +232,8 @@ namespace UnityEngine
                 clone.tr.lp = source.tr.position;
                 clone.tr.lr = source.tr.rotation;
             }
-            else
-            {
-                clone.tr.lp = lpos; clone.tr.lr = lrot; clone.tr.ls = lscale;
-            }
-            outer?.AddRange(pending);
-            if (outer == null)
-            {
-                foreach (GameObject g in pending)
-                {
-                    if (!g.activeInHierarchy) continue;
-                    foreach (Component c in g.components.ToArray()) Activate(c);
-                }
-            }
+            if (outer != null) outer.AddRange(pending);
+            else Wake(pending);
             return map[original];
         }
 

@@ -63,9 +63,8 @@ namespace StandIn
         /// <summary>Makes an asset: fields set, then OnAfterDeserialize, Awake and OnEnable, as a load does.</summary>
         public static T Asset<T>(string name, object fields = null) where T : ScriptableObject
         {
-            var asset = (T)Engine.CreateAsset(typeof(T), new { }, false);
+            var asset = (T)Engine.CreateAsset(typeof(T), fields, false);
             asset.name = name;
-            if (fields != null) Serialization.Fill(asset, fields);
             if (asset is ISerializationCallbackReceiver receiver) receiver.OnAfterDeserialize();
             Engine.Send(asset, "Awake");
             Engine.Send(asset, "OnEnable");
