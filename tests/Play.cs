@@ -50,17 +50,13 @@ public abstract class Play : IDisposable
     protected static MyCommandController Chain(params MyCommandBase[] steps)
     {
         var controller = Host.Add<MyCommandController>(new GameObject("Chain"));
-        Link(controller, steps);
-        return controller;
-    }
-
-    protected static void Link(MyCommandBase first, params MyCommandBase[] steps)
-    {
+        MyCommandBase last = controller;
         foreach (MyCommandBase step in steps)
         {
-            first.nextCommand = step;
-            first = step;
+            last.nextCommand = step;
+            last = step;
         }
+        return controller;
     }
 
     protected static void RunChain(MyCommandController chain, float maxSeconds = 30)
