@@ -18,7 +18,7 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
         internal static List<GameObject> loading;
 
-        internal static IEnumerable<GameObject> Live() => objects.Where(g => !g.destroyed && !g.isPrefab && !g.transform.root.gameObject.isPrefab).ToArray();
+        internal static IEnumerable<GameObject> Live() => objects.Where(g => !g.destroyed && !g.transform.root.gameObject.isPrefab).ToArray();
 
         internal static void Register(GameObject go)
         {

@@ -33,16 +33,6 @@ namespace UnityEngine
             return true;
         }
 
-        internal static float Alpha(GameObject go)
-        {
-            float a = 1;
-            for (Transform t = go.transform; t != null; t = t.parent)
-            {
-                foreach (CanvasGroup g in t.go.components.OfType<CanvasGroup>()) if (g.enabled) a *= g.alpha;
-            }
-            return a;
-        }
-
         /// <summary>Active objects in drawing order: roots as made, each followed by its children.</summary>
         internal static List<GameObject> DrawOrder()
         {
