@@ -105,7 +105,7 @@ public class AudioManager : MonoBehaviour
     private IEnumerator playBGMwithFadeCoroutine(AudioClip _audioClip, float _volume)
     {
         yield return StartCoroutine(fadeBGMCoroutine(0f, 0.5f));
-        playBGM(_audioClip, _volume);
+        playBGM(_audioClip, 0f);
         yield return StartCoroutine(fadeBGMCoroutine(_volume, 1f));
         yield return true;
     }

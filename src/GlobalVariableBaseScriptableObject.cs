@@ -38,7 +38,7 @@ public abstract class GlobalVariableBaseScriptableObject<T> : GlobalVariableCore
         if (save)
         {
             Debug.Log("GV_Load:" + this.name);
-            value = MyEasySave<T>.Load(guid, "");
+            if (MyEasySave<T>.checkKey(guid, "")) value = MyEasySave<T>.Load(guid, "");
         }
     }
 

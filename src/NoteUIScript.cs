@@ -67,6 +67,7 @@ public class NoteUIScript : SingletonMonoBehaviour<NoteUIScript>
             if (_noteSO == noteScriptableObjects[i])
             {
                 _noteSO.get = true;
+                pageObjects[i].SetActive(true);
                 setNote(i);
 
                 togglePageObject();

@@ -7,7 +7,7 @@ public class OptionBaseScript<T> : MonoBehaviour
 {
     private const string optionFileName = "_option.es3";
     [SerializeField]
-    public static T value;
+    public T value;
     [SerializeField]
     public GlobalVariableBaseScriptableObject<T> globalVariable;
 

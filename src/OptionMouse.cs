@@ -14,7 +14,7 @@ public class OptionMouse : OptionBaseScript<float>
     void Awake()
     {
         Debug.Log("optionMouseAwake");
-        value = slider.value = defaultValue;
+        value = defaultValue;
 
         load();
         volume(value);

@@ -38,12 +38,12 @@ public class RotationScript : MonoBehaviour
         //0 回転
         if (rotationType == RotationType.GLOBAL)
         {
-            this.gameObject.transform.Rotate(_rotationSpeed, Space.Self);
+            this.gameObject.transform.Rotate(_rotationSpeed, Space.World);
         }
         else
         //1回転	
         {
-            this.gameObject.transform.Rotate(_rotationSpeed, Space.World);
+            this.gameObject.transform.Rotate(_rotationSpeed, Space.Self);
         }
 
     }

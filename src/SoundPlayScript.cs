@@ -35,11 +35,11 @@ public class SoundPlayScript : MonoBehaviour
                 // When a target Transform is set, the overload that takes its position is used.
                 if (targetPosition != null)
                 {
-                    AudioManager.Instance.playSE(soundPlay.audioClip[UnityEngine.Random.Range(0, soundPlay.audioClip.Length)], targetPosition.position, .8f, 1, 1);
+                    AudioManager.Instance.playSE(soundPlay.audioClip[UnityEngine.Random.Range(0, soundPlay.audioClip.Length)], targetPosition.position, .8f, soundPlay.volume, 1);
                 }
                 else
                 {
-                    AudioManager.Instance.playSE(soundPlay.audioClip[UnityEngine.Random.Range(0, soundPlay.audioClip.Length)], 1, 1);
+                    AudioManager.Instance.playSE(soundPlay.audioClip[UnityEngine.Random.Range(0, soundPlay.audioClip.Length)], soundPlay.volume, 1);
                 }
                 break;
             }

@@ -27,19 +27,21 @@ public class AudioCharacterTests : Play
         audio.playBGMwithFade(other, 0.6f);
         Host.Run(0.3f);
         Assert.Same(song, audio.SourceBGM.clip);
-        Host.Run(1.5f);
+        Host.Run(0.3f);
+        Assert.True(audio.SourceBGM.clip == other && audio.SourceBGM.volume < 0.2f);
+        Host.Run(1.2f);
         Assert.Equal((other, 0.6f), (audio.SourceBGM.clip, audio.SourceBGM.volume));
         audio.stopBGM();
         Assert.False(audio.SourceBGM.isPlaying);
 
-        var sounds = Host.Add<SoundPlayScript>(new GameObject("Sounds"), new { soundPlayObjects = new[] { new { tag = "knock", audioClip = new[] { beep } } } });
+        var sounds = Host.Add<SoundPlayScript>(new GameObject("Sounds"), new { soundPlayObjects = new[] { new { tag = "knock", audioClip = new[] { beep }, volume = 0.5f } } });
         output.GetStringBuilder().Clear();
         sounds.playSound("knock");
-        Assert.Equal("[sound] plays beep on AudioSource, volume 1, pitch 1\n", Log);
+        Assert.Equal("[sound] plays beep on AudioSource, volume 0.5, pitch 1\n", Log);
         Transform door = Host.Object("Door", null, new Vector3(5, 0, 0)).transform;
         Host.Fill(sounds, new { targetPosition = door });
         sounds.playSound("knock");
-        Assert.Contains("[sound] plays beep on AudioSource, volume 1, pitch 1 at (5.00, 0.00, 0.00)", Log);
+        Assert.Contains("[sound] plays beep on AudioSource, volume 0.5, pitch 1 at (5.00, 0.00, 0.00)", Log);
     }
 
     [Fact]

@@ -180,10 +180,13 @@ public class EffectTests : Play
         Host.Run(0.5f);
         Assert.Equal(90, room.transform.eulerAngles.y, 0);
 
-        GameObject fan = new GameObject("Fan");
+        GameObject fan = new GameObject("Fan"), localFan = new GameObject("LocalFan");
+        fan.transform.rotation = localFan.transform.rotation = Quaternion.Euler(90, 0, 0);
         Host.Add<RotationScript>(fan, new { rotationSpeed = new Vector3(0, 2, 0) });
+        Host.Add<RotationScript>(localFan, new { rotationType = RotationScript.RotationType.LOCAL, rotationSpeed = new Vector3(0, 2, 0) });
         Host.Run(0.5f);
-        Assert.Equal(90, fan.transform.eulerAngles.y, 0);
+        Assert.True(Vector3.Distance(fan.transform.up, Vector3.right) < 0.05f);
+        Assert.True(Vector3.Distance(localFan.transform.up, Vector3.forward) < 0.001f);
 
         Mesh Quad() => new Mesh { vertices = new[] { Vector3.zero, Vector3.right } };
         GameObject whole = new GameObject("Whole");

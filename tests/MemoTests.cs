@@ -151,7 +151,7 @@ public class MemoTests : Play
         Assert.Equal((2, true, false), (pages.childCount, pages.GetChild(0).gameObject.activeSelf, pages.GetChild(1).gameObject.activeSelf));
         Assert.False(page.activeSelf);
         NoteUIScript.Instance.getNote(letter);
-        Assert.True(letter.get && page.activeSelf);
+        Assert.True(letter.get && page.activeSelf && pages.GetChild(1).gameObject.activeSelf);
         Assert.Equal("\"Letter\"\n\"Dear you.\"\n\"Found it.\"\n", Program.Read());
         Assert.Contains("[sound] plays open", Log);
         NoteUIScript.Instance.getNote(letter);

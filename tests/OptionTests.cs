@@ -50,7 +50,12 @@ public class OptionTests : Play
         Assert.Equal(1f, speed.value);
         mouse.volume(2.5f);
         speed.value = 0;
-        Host.Add<OptionMouse>(new GameObject("Mouse2"), new { slider = Slider(0, 5), globalVariable = speed, guid = "mouse" });
+        GameObject mouseObject = new GameObject("Mouse2");
+        mouseObject.SetActive(false);
+        Slider mouseSlider = Slider(0, 5);
+        var mouse2 = Host.Add<OptionMouse>(mouseObject, new { slider = mouseSlider, globalVariable = speed, guid = "mouse" });
+        mouseSlider.onValueChanged.AddListener(mouse2.volume);
+        mouseObject.SetActive(true);
         Assert.Equal(2.5f, speed.value);
         mouse.resetValue();
         Assert.Equal(1f, speed.value);
@@ -74,7 +79,6 @@ public class OptionTests : Play
         Assert.Equal(0, QualitySettings.GetQualityLevel());
 
         Host.Add<OptionAutoRun>(new GameObject("AutoRun"), new { toggle1 = Toggle(), toggle2 = Toggle(), guid = "run" }).change(true);
-        Host.Add<OptionAutoSell>(new GameObject("AutoSell"), new { toggle1 = Toggle(), toggle2 = Toggle(), guid = "sell" }).change(false);
         Host.Reset();
         Toggle runOn = Toggle();
         Host.Add<OptionAutoRun>(new GameObject("AutoRun"), new { toggle1 = Toggle(), toggle2 = runOn, guid = "run" });

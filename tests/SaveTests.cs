@@ -49,6 +49,8 @@ public class SaveTests : Play
         Assert.Equal("hello", Host.Asset<GlobalVariableStringScriptableObject>("S", new { guid = "s", save = true, loadStart = true }).value);
         Assert.True(new Vector3(1, 2, 3) == Host.Asset<GlobalVariableVector3ScriptableObject>("V", new { guid = "v", save = true, loadStart = true }).value);
         Assert.Equal(0, Host.Asset<GlobalVariableIntScriptableObject>("Fresh", new { guid = "i", initialValue = 0, loadStart = true }).value);
+        Assert.Equal(3, Host.Asset<GlobalVariableIntScriptableObject>("New", new { guid = "new", save = true, initialValue = 3, loadStart = true }).value);
+        Assert.DoesNotContain("not found load key", Log);
     }
 
     [Fact]

@@ -130,11 +130,18 @@ public class TalkTests : Play
     public void ExecuterRunsTheTalkWithThatMessageWithItsControllersEvents()
     {
         TextMeshProUGUI text = TalkUI();
-        Spoken("greet");
+        Host.Fill(Spoken("greet").GetComponent<MyCommandController>(), new { endGameEvents = new[] { Raised("greet ended") } });
+        GameObject bye = new GameObject("bye");
+        Talk(bye, "bye", Host.Add<SubTalk>(bye, new { talk = "bye", waitKey = false, timeOut = 0.2f }));
         MyCommandExecuter.Instance.ExecuteTalkCommand("greet");
         Assert.True(Host.RunUntil(() => text.text == "greet"));
-        Assert.True(Host.RunUntil(() => !MyCommandExecuter.Instance.runtime));
-        Assert.Equal(new[] { "greet start", "greet end" }, calls);
+        Host.Run(1);
+        Assert.Equal(new[] { "greet start", "greet end", "greet ended" }, calls);
+        MyCommandExecuter.Instance.ExecuteTalkCommand("bye");
+        Assert.True(Host.RunUntil(() => text.text == "bye"));
+        Host.Run(1);
+        Assert.False(MyCommandExecuter.Instance.runtime);
+        Assert.Equal(3, calls.Count);
     }
 
     [Fact]

@@ -79,6 +79,8 @@ namespace MyCommands
             // Cleared so events from the previous chain do not fire for this one.
             startAction = null;
             endAction = null;
+            startGameEvents = new GameEvent[0];
+            endGameEvents = new GameEvent[0];
 
             //メッセージから探す
             MyTalkCommands[] myTalkCommands;
