@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using StandIn;
 using TMPro;
 using UnityEngine;
@@ -28,8 +27,7 @@ public class InteractionTests : Play
     [Fact]
     public void LookShowsTheNameOfThePointedObjectAndAClickActsOnIt()
     {
-        Directory.CreateDirectory(Path.Combine(Host.DataPath, "Translation"));
-        File.WriteAllText(Path.Combine(Host.DataPath, "Translation", "objects.csv"), "memo1,memo2,id,data1,data2,data3,data4\nVase,-,name-vase,Old vase,Old vase,-,-\n");
+        Translation("objects.csv", "Vase,-,name-vase,Old vase,Old vase,-,-");
         Host.Add<CSVImporter>(new GameObject("CSV"), new { fileNames = new[] { "objects.csv" } });
         Host.Add<SaveManager>(new GameObject("Save"));
         Host.Add<ItemManager>(new GameObject("Items"));

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using StandIn;
 using TMPro;
 using UnityEngine;
@@ -63,8 +62,7 @@ public class ItemTests : Play
     [Fact]
     public void ItemListMakesAButtonPerItemAndAClickOpensTheTranslatedDetail()
     {
-        Directory.CreateDirectory(Path.Combine(Host.DataPath, "Translation"));
-        File.WriteAllText(Path.Combine(Host.DataPath, "Translation", "items.csv"), "memo1,memo2,id,data1,data2,data3,data4\napple,-,apple,Pomme,Une pomme rouge,-,-\n");
+        Translation("items.csv", "apple,-,apple,Pomme,Une pomme rouge,-,-");
         Host.Add<CSVImporter>(new GameObject("CSV"), new { fileNames = new[] { "items.csv" } });
         Host.Add<EventSystem>(new GameObject("EventSystem"));
         Sprite icon = Sprite.Create(null, new Rect(0, 0, 1, 1), Vector2.zero);

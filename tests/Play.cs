@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using MyCommands;
 using StandIn;
 using UnityEngine;
@@ -33,6 +34,15 @@ public abstract class Play : IDisposable
     }
 
     protected string Log => output.ToString();
+
+    protected const string Header = "memo1,memo2,id,data1,data2,data3,data4";
+
+    /// <summary>Writes a translation CSV, header first, where CSVImporter reads it.</summary>
+    protected static void Translation(string file, params string[] rows)
+    {
+        Directory.CreateDirectory(Path.Combine(Host.DataPath, "Translation"));
+        File.WriteAllLines(Path.Combine(Host.DataPath, "Translation", file), new[] { Header }.Concat(rows));
+    }
 
     /// <summary>Presses a key for a frame, then runs frames until the condition holds.</summary>
     protected static void Answer(KeyCode key, Func<bool> then)

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using MyCommands;
 using StandIn;
 using TMPro;
@@ -58,8 +57,7 @@ public class TalkTests : Play
     [Fact]
     public void SubTalkShowsTheTranslationTheCharacterAndItsFaceWithLipSync()
     {
-        Directory.CreateDirectory(Path.Combine(Host.DataPath, "Translation"));
-        File.WriteAllText(Path.Combine(Host.DataPath, "Translation", "talk.csv"), "memo1,memo2,id,data1,data2,data3,data4\n-,1,line-1,Bonjour<LF>monde,-,-,-\n");
+        Translation("talk.csv", "-,1,line-1,Bonjour<LF>monde,-,-,-");
         Host.Add<CSVImporter>(new GameObject("CSV"), new { fileNames = new[] { "talk.csv" } });
         TextMeshProUGUI text = TalkUI();
         Sprite portrait = Sprite.Create(null, new Rect(0, 0, 1, 1), Vector2.zero);
