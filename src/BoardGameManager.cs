@@ -686,7 +686,7 @@ public class BoardGameManager : MonoBehaviour
             //Arrowがいない場合---迷子だったらランダムに動く
             {
                 setCursorMan(gp.position, TurnType.Opponent);
-                movePiece(gp, movableCellList[UnityEngine.Random.Range(0, movableCellList.Count)]);
+                if (movableCellList.Count > 0) movePiece(gp, movableCellList[UnityEngine.Random.Range(0, movableCellList.Count)]);
             }
             endOpponentTurn();
             yield break;
@@ -812,6 +812,8 @@ public class BoardGameManager : MonoBehaviour
                     if (select)
                     {
                         selectPiece.gameObject.transform.localPosition -= pickUpPosition;
+                        select = false;
+                        selectPiece = null;
                     }
 
                     switch (_cell.pieceScripts.pieceType)
@@ -874,8 +876,10 @@ public class BoardGameManager : MonoBehaviour
         }
         else
         {
+            // A trial move swaps the two cells, so its undo puts back a coin it stood on.
+            PieceScripts _piece = _to.pieceScripts;
             _to.pieceScripts = _from.pieceScripts;
-            _from.pieceScripts = null;
+            _from.pieceScripts = _piece;
             getPiece();
         }
     }

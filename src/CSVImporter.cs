@@ -43,15 +43,15 @@ public class CSVImporter : SingletonMonoBehaviour<CSVImporter>
 
             if (File.Exists(filePath))
             {
-                StreamReader reader = new StreamReader(filePath, Encoding.UTF8, false);
+                using StreamReader reader = new StreamReader(filePath, Encoding.UTF8, false);
                 while (reader.Peek() != -1)                         // 最後の行まで繰り返し
                 {
                     // 1行ずつ読んで、csvの項目で分割
                     // ['2']guid、['3']～['6']文章
                     string[] _lineCSV = reader.ReadLine().Split(',');
 
-                    // headerだったら無視
-                    if (_lineCSV[0] == "memo1") { continue; }
+                    // headerだったら無視、項目が足りない行(空行など)も無視
+                    if (_lineCSV[0] == "memo1" || _lineCSV.Length < 7) { continue; }
 
                     //<LF>→改行
                     string[] _changeWord = { 

@@ -54,11 +54,9 @@ public class EventManagerScript : SingletonMonoBehaviour<EventManagerScript>
         switch (_changeType)
         {
             case ChangeType.ACTIVE:
-                activeEvent(_eventSO);
-                break;
+                return activeEvent(_eventSO);
             case ChangeType.COMPLETE:
-                completeEvent(_eventSO);
-                break;
+                return completeEvent(_eventSO);
         }
         return false;
     }
@@ -95,13 +93,14 @@ public class EventManagerScript : SingletonMonoBehaviour<EventManagerScript>
         {
             return false;
         }
-        playSound();
-        if (eventContentScriptalObject.completeEvent(_eventSO, _force))
+        if (!eventContentScriptalObject.completeEvent(_eventSO, _force))
         {
-            foreach (MainEvent me in mainEvents)
-            {
-                me.check(_eventSO);
-            }
+            return false;
+        }
+        playSound();
+        foreach (MainEvent me in mainEvents)
+        {
+            me.check(_eventSO);
         }
         gameEventRaise();
         return true;

@@ -152,6 +152,10 @@ public class FaceScript : MonoBehaviour
 
     public void startChangeMouth()
     {
+        if (nowFaceControlSO == null) {
+            return;
+        }
+
         if (materialMouth != null)
         {
             Debug.Log("mouth_n");
@@ -180,7 +184,7 @@ public class FaceScript : MonoBehaviour
         if (materialMouth != null)
         {
             loopMouth = false;
-            if (nowFaceControlSO.mouthSO.textures.Length > 0)
+            if (nowFaceControlSO != null && nowFaceControlSO.mouthSO.textures.Length > 0)
 
             {
                 setTexture(materialMouth, nowFaceControlSO.mouthSO.textures[0]);

@@ -37,7 +37,7 @@ public class FadeUIScript : SingletonMonoBehaviour<FadeUIScript>
 
     public void fadeUI(FadeType _fadeType, float _duration = 1f, float _delay = 0f)
     {
-        image.color = Color.black;
+        image.color = color;
         commonFadeUI(_fadeType, _duration, _delay);
     }
 

@@ -38,7 +38,8 @@ public class ItemGetUIScript : MonoBehaviour
         tmp.text = ItemManager.Instance.getItemSO.ItemName + "を入手した";
 
         if (coroutine != null) { 
-            StopCoroutine(coroutine);
+            // The tweens run as their own coroutines here, so they stop along with it.
+            StopAllCoroutines();
         }
         coroutine = StartCoroutine(showUICoroutine());
     }

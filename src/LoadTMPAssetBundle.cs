@@ -34,7 +34,9 @@ public class LoadTMPAssetBundle : MonoBehaviour
         TMP_FontAsset[] tMP_Fonts = asset.LoadAllAssets<TMP_FontAsset>();
         foreach(TMP_FontAsset _f in tMP_Fonts)
         {
-            targetTMPAsset.fallbackFontAssetTable.Add(_f);
+            // A later load of the scene gets new copies of the same fonts; each name joins once.
+            if (!targetTMPAsset.fallbackFontAssetTable.Exists(f => f.name == _f.name))
+                targetTMPAsset.fallbackFontAssetTable.Add(_f);
         }
 
         asset.Unload(false);

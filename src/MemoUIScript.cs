@@ -62,6 +62,10 @@ public class MemoUIScript : SingletonMonoBehaviour<MemoUIScript>
         {
             heightTMP.text = _transform.position.y.ToString("0.0") + "m";
         }
+        else
+        {
+            heightTMP.text = "";
+        }
         weightTMP.text = memoSO.weight.ToString("0.0") + "Kg";       
         gameObject.SetActive(true);
         Debug.Log("MemoUI_01");

@@ -72,7 +72,7 @@ public class NotifyUIScript : MonoBehaviour
             //UI座標設定
             if (_o.targetTransform == null || _o.roomIconObject == null)
             {
-                break;
+                continue;
             }
             _o.roomIconObject.transform.localPosition = screenCanvas(targetCamera.WorldToScreenPoint(_o.targetTransform.transform.position));
         }

@@ -33,9 +33,9 @@ public class RotateRoomScript : MonoBehaviour
     {
         roration = true;
         //start時点のY軸
-        float _y_s = this.transform.eulerAngles.y;
+        float _y_s = targetObject.transform.eulerAngles.y;
         //start時点のｙ+回転させる値
-        float _y_e = this.transform.eulerAngles.y + rotationValue; 
+        float _y_e = targetObject.transform.eulerAngles.y + rotationValue; 
         //ディレイ時間計算用
         float _time = 0f;
         //while文でディレイ時間を経過させる
@@ -43,7 +43,7 @@ public class RotateRoomScript : MonoBehaviour
         {
             _time += Time.deltaTime;
             targetObject.transform.eulerAngles 
-                = new Vector3(this.transform.eulerAngles.x, EasingFloat.CubicInOut(_time, duration, _y_s, _y_e), this.transform.eulerAngles.z);
+                = new Vector3(targetObject.transform.eulerAngles.x, EasingFloat.CubicInOut(_time, duration, _y_s, _y_e), targetObject.transform.eulerAngles.z);
             yield return null;
         }
         roration = false;

@@ -27,17 +27,18 @@ public class SaveManager : SingletonMonoBehaviour<SaveManager>
     {
         if (anotherThread != null)
         {
-            // A save requested while the previous thread is still alive is dropped, not queued.
+            // A save requested while the previous thread is still alive waits for it, so the
+            // later state is saved too.
             Debug.Log("saveThread1:" + anotherThread.IsAlive);
         }
         if (anotherThread != null && anotherThread.IsAlive == true)
         {
-            return;
+            anotherThread.Join();
         }
 
         //スレッドをこしらえ、スレッドによる処理をスタート
         anotherThread = new System.Threading.Thread(new System.Threading.ThreadStart(AnotherThreadProcess));
-        // Each object's Save runs off the main thread. load and Reset do not wait for this thread.
+        // Each object's Save runs off the main thread. load and Reset wait for this thread.
         anotherThread.Start();
         Debug.Log("saveThread2:" + anotherThread.IsAlive);
     }
@@ -45,6 +46,7 @@ public class SaveManager : SingletonMonoBehaviour<SaveManager>
     [ContextMenu("Load")]
     public void load()
     {
+        anotherThread?.Join();
         foreach (var baseContentScriptableObject in baseContentScriptableObjects)
         {
             baseContentScriptableObject.Load();
@@ -57,6 +59,7 @@ public class SaveManager : SingletonMonoBehaviour<SaveManager>
     /// </summary>
     public void Reset()
     {
+        anotherThread?.Join();
         //各サーバブルオブジェクトをリセット
         foreach (var baseContentScriptableObject in baseContentScriptableObjects)
         {

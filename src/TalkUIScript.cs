@@ -112,7 +112,7 @@ public class TalkUIScript : SingletonMonoBehaviour<TalkUIScript>
         {
             if (character != null)
             {
-                if (!characterImage.gameObject.activeSelf || characterImageCanvasGroup.alpha == 0)
+                if (!characterImage.gameObject.activeSelf || (characterImageCanvasGroup != null && characterImageCanvasGroup.alpha == 0))
                 {
                     characterImage.gameObject.SetActive(true);
                     if (characterImageCanvasGroup != null)
@@ -128,8 +128,7 @@ public class TalkUIScript : SingletonMonoBehaviour<TalkUIScript>
             {
                 if (characterImageCanvasGroup != null)
                 {
-                    characterImageCanvasGroup.alpha = 0;
-                    CanvasGroupFadeScript.Instance.canvasFade(characterImageCanvasGroup, 1, 0.15f, false);
+                    CanvasGroupFadeScript.Instance.canvasFade(characterImageCanvasGroup, 0, 0.15f, false);
                 }
             }
         }

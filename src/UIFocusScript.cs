@@ -23,12 +23,12 @@ public class UIFocusScript : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
 
     public void mouseEnter()
     {
-        Vecter3AnimationScript.Instance.animationVector3(transform, Vecter3AnimationScript.ValueType.Scale, transform.localScale, new Vector2(scale, scale), duration);
+        Vecter3AnimationScript.Instance.animationVector3(transform, Vecter3AnimationScript.ValueType.Scale, transform.localScale, new Vector3(scale, scale, 1f), duration);
     }
 
     public void mouseExit()
     {
-        Vecter3AnimationScript.Instance.animationVector3(transform, Vecter3AnimationScript.ValueType.Scale, transform.localScale, new Vector2(1f, 1f), duration);
+        Vecter3AnimationScript.Instance.animationVector3(transform, Vecter3AnimationScript.ValueType.Scale, transform.localScale, new Vector3(1f, 1f, 1f), duration);
     }
 
     private void OnEnable()

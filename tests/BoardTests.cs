@@ -103,6 +103,8 @@ public class BoardTests : Play
         ClickCell(2, 5);
         Assert.True(pieces["PM1"].transform.position == Cell(2, 5).transform.position + new Vector3(0, 0.01f, 0));
         Assert.Equal(new List<(int, int)> { (1, 4), (1, 5), (2, 4), (3, 4) }, Cursors());
+        ClickCell(2, 0);
+        ClickCell(2, 0);
         ClickCell(3, 5);
         Assert.True(pieces["PM1"].transform.position == Cell(2, 5).transform.position);
         Assert.Equal(new List<(int, int)> { (0, 2), (3, 1), (6, 2) }, Cursors());
@@ -181,6 +183,28 @@ public class BoardTests : Play
         Assert.True(Host.RunUntil(() => opponentTurn.activeSelf, 1));
         Assert.True(Host.RunUntil(() => playerTurn.activeSelf, 3));
         Assert.Same(pieces["OW"], Cell(3, 0).pieceScripts);
+
+        // The player's man steps up from the corner, then the opponent answers.
+        void ManStepsThenTheOpponent(System.Func<object[]> opponents)
+        {
+            Host.Reset();
+            pieces.Clear();
+            Board(new[] { Put("PW", Piece.PlayerWoman, 3, 5), Put("PM", Piece.PlayerMan, 6, 5) }.Concat(opponents()).ToArray());
+            manager.startGame(0);
+            ClickCell(6, 5);
+            ClickCell(6, 4);
+            Assert.True(Host.RunUntil(() => opponentTurn.activeSelf, 1));
+            Assert.True(Host.RunUntil(() => playerTurn.activeSelf, 3));
+        }
+
+        // The opponent's men try moves and take them back; a coin they tried stays on the board.
+        ManStepsThenTheOpponent(() => new[] { Put("OW", Piece.OpponentWoman, 0, 0), Put("OM", Piece.OpponentMan, 3, 3), Put("Coin", Piece.Coin, 2, 4) });
+        Assert.Same(pieces["Coin"], Cell(2, 4).pieceScripts);
+
+        // A man with no free cell around him gives the turn back without a move.
+        ManStepsThenTheOpponent(() => new[] { Put("OW", Piece.OpponentWoman, 6, 0), Put("OM", Piece.OpponentMan, 0, 0),
+            Put("Cone1", Piece.Cone, 1, 0), Put("Cone2", Piece.Cone, 0, 1), Put("Cone3", Piece.Cone, 1, 1) });
+        Assert.Same(pieces["OM"], Cell(0, 0).pieceScripts);
     }
 
     [Fact]

@@ -119,6 +119,7 @@ public class EffectTests : Play
         Host.MouseAt(200, 200);
         Host.Run(0.3f);
         Assert.Equal(1.2f, item.transform.localScale.x, 1);
+        Assert.Equal(1f, item.transform.localScale.z, 1);
         Host.MouseAt(500, 200);
         Host.Run(0.3f);
         Assert.Equal(1f, item.transform.localScale.x, 1);
@@ -173,12 +174,15 @@ public class EffectTests : Play
     public void SmallBehavioursDoTheirOneThing()
     {
         GameObject room = new GameObject("Room");
-        var rotate = Host.Add<RotateRoomScript>(room, new { targetObject = room, duration = 0.5f });
+        var rotate = Host.Add<RotateRoomScript>(new GameObject("Lever"), new { targetObject = room, duration = 0.5f });
         rotate.rotateRoom();
         Host.Run(0.2f);
         rotate.rotateRoom();
         Host.Run(0.5f);
         Assert.Equal(90, room.transform.eulerAngles.y, 0);
+        rotate.rotateRoom();
+        Host.Run(0.7f);
+        Assert.Equal(180, room.transform.eulerAngles.y, 0);
 
         GameObject fan = new GameObject("Fan"), localFan = new GameObject("LocalFan");
         fan.transform.rotation = localFan.transform.rotation = Quaternion.Euler(90, 0, 0);

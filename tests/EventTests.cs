@@ -31,7 +31,10 @@ public class EventTests : Play
         });
         ExampleScene.Talk(null, "Done", "done", "Well done.");
 
-        Assert.True(EventManagerScript.Instance.changeEventState(main, EventManagerScript.ChangeType.ACTIVE) == false && main.stateType == State.Active);
+        Assert.False(EventManagerScript.Instance.changeEventState(main, EventManagerScript.ChangeType.COMPLETE));
+        Assert.Empty(calls);
+        Assert.DoesNotContain("[sound]", Log);
+        Assert.True(EventManagerScript.Instance.changeEventState(main, EventManagerScript.ChangeType.ACTIVE) && main.stateType == State.Active);
         Assert.Contains("[sound] plays chime on Chime", Log);
         Assert.Equal(new[] { "updated" }, calls);
         Assert.True(Host.RunUntil(() => ES3.KeyExists("Main")));

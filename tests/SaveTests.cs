@@ -66,16 +66,13 @@ public class SaveTests : Play
     int Regex(string text) => System.Text.RegularExpressions.Regex.Matches(Log, System.Text.RegularExpressions.Regex.Escape(text)).Count;
 
     [Fact]
-    public void SaveRunsOnAThreadAndDropsASaveAskedWhileTheLastIsAlive()
+    public void SaveRunsOnAThreadAndASaveAskedWhileTheLastIsAliveWaitsForIt()
     {
         var held = Host.Asset<HeldContent>("Held");
         var manager = Host.Add<SaveManager>(new GameObject("Save"), new { baseContentScriptableObjects = new BaseContentScriptableObject[] { held } });
         manager.save();
         Assert.True(SpinWait.SpinUntil(() => held.saves == 1, 2000));
-        manager.save();
-        held.release.Set();
-        Thread.Sleep(100);
-        Assert.Equal(1, held.saves);
+        ThreadPool.QueueUserWorkItem(_ => { Thread.Sleep(100); held.release.Set(); });
         manager.save();
         Assert.True(SpinWait.SpinUntil(() => held.saves == 2, 2000));
     }

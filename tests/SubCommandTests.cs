@@ -27,8 +27,10 @@ public class SubCommandTests : Play
         Run(Sub<SubAudioPlay>(new { audioType = 1, audioClip = song, volume = 0.3f }));
         Assert.Contains("[sound] loops song on AudioManager, volume 0.3", Log);
         Assert.True(AudioManager.Instance.SourceBGM.isPlaying);
-        Run(Sub<SubAudioPlay>(new { audioType = 2, audioClip = song }));
+        Run(Sub<SubAudioPlay>(new { audioType = 2 }));
         Assert.False(AudioManager.Instance.SourceBGM.isPlaying);
+        Run(Sub<SubAudioPlay>(new { waitSE = true }));
+        Assert.DoesNotContain("Exception", Log);
     }
 
     static GameObject Player()

@@ -11,12 +11,12 @@ public class TalkTests : Play
 {
     Image characterImage, subImage;
 
-    TextMeshProUGUI TalkUI()
+    TextMeshProUGUI TalkUI(bool portraitGroup = true)
     {
         GameObject ui = new GameObject("TalkUI");
         TextMeshProUGUI text = Host.Add<TextMeshProUGUI>(Host.Object("Text", ui.transform));
         characterImage = Host.Add<Image>(Host.Object("Character", ui.transform));
-        Host.Add<CanvasGroup>(characterImage.gameObject);
+        if (portraitGroup) Host.Add<CanvasGroup>(characterImage.gameObject);
         subImage = Host.Add<Image>(Host.Object("SubImage", ui.transform));
         Host.Add<TalkUIScript>(ui, new { TalkText = text, characterImage, subImage, fadeTime = 0.1f, typeDuration = 0.05f });
         return text;
@@ -74,14 +74,36 @@ public class TalkTests : Play
         Host.Add<FaceScript>(Host.Object("Head", body.transform), new { materialFace = face, materialMouth = mouth });
         Host.Add<CharacterBaseScript>(body, new { characterSO = hana });
         GameObject line = new GameObject("Line");
-        MyCommandController chain = Chain(Talk(line, "hello", Host.Add<SubTalk>(line, new { talk = "Hello", guid = "line-1", characterSO = hana, selectFaceType = smile })));
+        MyCommandController chain = Chain(Talk(line, "hello", Host.Add<SubTalk>(line, new { talk = "Hello", guid = "line-1", characterSO = hana, selectFaceType = smile }),
+            Host.Add<SubTalk>(line, new { talk = "Narration" })));
         chain.ExecuteCommand();
         Assert.True(Host.RunUntil(() => text.text == "Bonjour\nmonde"));
         Assert.Same(portrait, characterImage.sprite);
         Assert.Same(open, face.GetTexture("_MainTex"));
         Assert.True(Host.RunUntil(() => mouth.GetTexture("_MainTex") == mouthOpen));
-        Answer(KeyCode.Space, () => !chain.runtime);
+        Answer(KeyCode.Space, () => text.text == "Narration");
         Assert.Same(mouthShut, mouth.GetTexture("_MainTex"));
+        Host.Run(0.3f);
+        Assert.Equal(0, characterImage.GetComponent<CanvasGroup>().alpha);
+        Answer(KeyCode.Space, () => !chain.runtime);
+    }
+
+    [Fact]
+    public void ACharacterLineRunsWithNoFaceChosenAndNoCanvasGroupOnThePortrait()
+    {
+        TalkUI(portraitGroup: false);
+        var hana = Host.Asset<CharacterBaseScriptableObject>("Hana");
+        GameObject body = new GameObject("Hana");
+        Host.Add<FaceScript>(Host.Object("Head", body.transform), new { materialMouth = new Material("Mouth") });
+        Host.Add<CharacterBaseScript>(body, new { characterSO = hana });
+        GameObject line = new GameObject("Line");
+        MyCommandController chain = Chain(Talk(line, "hm", Host.Add<SubTalk>(line, new { talk = "Hm", characterSO = hana }),
+            Host.Add<SubTalk>(line, new { talk = "Yes", characterSO = hana })));
+        chain.ExecuteCommand();
+        Host.Run(0.2f);
+        Answer(KeyCode.Space, () => TalkUIScript.Instance.TalkText.text == "Yes");
+        Answer(KeyCode.Space, () => !chain.runtime);
+        Assert.DoesNotContain("Exception", Log);
     }
 
     [Fact]
@@ -135,11 +157,15 @@ public class TalkTests : Play
         Assert.True(Host.RunUntil(() => text.text == "greet"));
         Host.Run(1);
         Assert.Equal(new[] { "greet start", "greet end", "greet ended" }, calls);
+        MyCommandExecuter.Instance.ExecuteCommand(Mark("direct"));
+        Host.Run(0.2f);
+        Assert.Equal(new[] { "greet start", "greet end", "greet ended", "direct" }, calls);
         MyCommandExecuter.Instance.ExecuteTalkCommand("bye");
+        MyCommandExecuter.Instance.ExecuteCommand(Mark("during"));
         Assert.True(Host.RunUntil(() => text.text == "bye"));
         Host.Run(1);
         Assert.False(MyCommandExecuter.Instance.runtime);
-        Assert.Equal(3, calls.Count);
+        Assert.Equal(4, calls.Count);
     }
 
     [Fact]
@@ -149,7 +175,11 @@ public class TalkTests : Play
         Spoken("first");
         Spoken("second");
         Assert.NotNull(MyCommandExecuter.Instance.ExecuteTalkCommand("first"));
+        Assert.Null(MyCommandExecuter.Instance.ExecuteTalkCommand("missing"));
         Assert.Null(MyCommandExecuter.Instance.ExecuteTalkCommand("second"));
+        Assert.True(Host.RunUntil(() => calls.Count == 3));
+        Host.Run(0.1f);
+        Assert.True(MyCommandExecuter.Instance.runtime);
         Assert.True(Host.RunUntil(() => calls.Count == 4));
         Assert.Equal(new[] { "first start", "first end", "second start", "second end" }, calls);
     }

@@ -35,7 +35,7 @@ namespace MyCommands
 
         public override string getDescription() {
             if (itemSO != null) descriptionString = itemSO.initialItemName;
-            return base.getDescription();
+            return itemSO != null ? descriptionString : base.getDescription();
         }
     }
 }

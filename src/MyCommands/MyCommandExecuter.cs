@@ -53,6 +53,12 @@ namespace MyCommands
         /// <param name="_nextCommand">初めに実行するコマンド</param>
         public void ExecuteCommand(MyCommandBase _nextCommand)
         {
+            // Refused while a chain runs; the earlier talk's events are cleared for this chain.
+            if (runtime) return;
+            startAction = null;
+            endAction = null;
+            startGameEvents = new GameEvent[0];
+            endGameEvents = new GameEvent[0];
             nextCommand = _nextCommand;
             StartCoroutine(Execute(gameObject));
         }
@@ -122,6 +128,16 @@ namespace MyCommands
         }
 
 
+        /// <summary>
+        /// Action clears runtime itself before it starts a queued chain, so unlike the base this
+        /// leaves runtime to Action.
+        /// </summary>
+        public override IEnumerator Execute(GameObject target)
+        {
+            runtime = true;
+            yield return StartCoroutine(Action(target));
+        }
+
         List<string> waitMessageList = new List<string>();
         List<GameObject> waitGameObjectList=new List<GameObject>();
         /// <summary>
@@ -153,16 +169,18 @@ namespace MyCommands
         }
 
         /// <summary>
-        /// FIFO, one item per finished chain. Both lists are added to and removed from together, so
-        /// their indexes stay aligned.
+        /// FIFO, one started chain per finished chain. Both lists are added to and removed from
+        /// together, so their indexes stay aligned.
         /// </summary>
         protected void checkWaitList()
         {
-            if (waitMessageList.Count > 0)
+            while (waitMessageList.Count > 0)
             {
-                ExecuteTalkCommand(waitMessageList[0], true, waitGameObjectList[0]);
+                Coroutine _started = ExecuteTalkCommand(waitMessageList[0], true, waitGameObjectList[0]);
                 waitMessageList.RemoveAt(0);
                 waitGameObjectList.RemoveAt(0);
+                // A message with no talk command is skipped for the next one.
+                if (_started != null) break;
             }
         }
 

@@ -31,7 +31,7 @@ namespace MyCommands
 
         public override IEnumerator Action(GameObject target)
         {
-            if (audioClip == null) yield return true;
+            if (audioClip == null && audioType != AudioType.BGM_STOP) yield break;
             switch (audioType) {
                 case AudioType.SE:
                 if (audio3d) {
