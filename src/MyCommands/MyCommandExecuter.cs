@@ -53,14 +53,22 @@ namespace MyCommands
         /// <param name="_nextCommand">初めに実行するコマンド</param>
         public void ExecuteCommand(MyCommandBase _nextCommand)
         {
-            // Refused while a chain runs; the earlier talk's events are cleared for this chain.
+            // Refused while a chain runs.
             if (runtime) return;
+            clearEvents();
+            nextCommand = _nextCommand;
+            StartCoroutine(Execute(gameObject));
+        }
+
+        /// <summary>
+        /// Cleared so events from the previous chain do not fire for this one.
+        /// </summary>
+        private void clearEvents()
+        {
             startAction = null;
             endAction = null;
             startGameEvents = new GameEvent[0];
             endGameEvents = new GameEvent[0];
-            nextCommand = _nextCommand;
-            StartCoroutine(Execute(gameObject));
         }
 
         /// <summary>
@@ -82,11 +90,7 @@ namespace MyCommands
                 return null;
             }
 
-            // Cleared so events from the previous chain do not fire for this one.
-            startAction = null;
-            endAction = null;
-            startGameEvents = new GameEvent[0];
-            endGameEvents = new GameEvent[0];
+            clearEvents();
 
             //メッセージから探す
             MyTalkCommands[] myTalkCommands;
