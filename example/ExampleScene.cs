@@ -58,7 +58,7 @@ public class ExampleScene
         strength = Host.Asset<GlobalVariableIntScriptableObject>("Strength", new { guid = "gv-strength", save = true, maxValueCheckFlag = true, maxValue = 99 });
         var variables = Host.Asset<GlobalVariableContentScriptableObject>("Variables", new { list = new[] { strength } });
         var items = Host.Asset<ItemContentScriptableObject>("Items", new { itemList = new[] { apple } });
-        var events = Host.Asset<EventContentScriptalObject>("Events");
+        var events = Host.Asset<EventContentScriptableObject>("Events");
 
         GameObject system = Host.Object("GameSystem");
         Host.Add<AudioManager>(Host.Object("AudioManager"));

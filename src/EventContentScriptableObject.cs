@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityExtensions;
 
 [CreateAssetMenu(fileName = "Data", menuName = "ScriptableObjects/Events/EventContents", order = 1)]
-public class EventContentScriptalObject : BaseContentScriptableObject
+public class EventContentScriptableObject : BaseContentScriptableObject
 {
     [InspectInline(canEditRemoteTarget = true)]
     [SerializeField]

@@ -4,7 +4,7 @@ using MyCommands;
 public class EventManagerScript : SingletonMonoBehaviour<EventManagerScript>
 {
     [SerializeField]
-    EventContentScriptalObject eventContentScriptalObject;
+    EventContentScriptableObject eventContentScriptalObject;
 
     [SerializeField]
     private AudioSource audioSource;

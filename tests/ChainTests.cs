@@ -191,7 +191,7 @@ public class ChainTests : Play
     public void EventStateActivatesThenCompletesAnEvent()
     {
         var quest = Host.Asset<EventScriptableObject>("Quest");
-        var events = Host.Asset<EventContentScriptalObject>("Events", new { EventList = new List<EventScriptableObject> { quest } });
+        var events = Host.Asset<EventContentScriptableObject>("Events", new { EventList = new List<EventScriptableObject> { quest } });
         Host.Add<SaveManager>(new GameObject("Save"));
         Host.Add<EventManagerScript>(new GameObject("Events"), new { eventContentScriptalObject = events });
         RunChain(Chain(Step<MyEventState>(new { eventSO = quest, changeType = EventManagerScript.ChangeType.ACTIVE })));

@@ -19,7 +19,7 @@ public class EventTests : Play
     {
         ExampleScene scene = ExampleScene.Build(opening: false);
         EventScriptableObject main = Event("Main"), next = Event("Next");
-        var content = Host.Asset<EventContentScriptalObject>("Events", new { EventList = new List<EventScriptableObject> { main, next } });
+        var content = Host.Asset<EventContentScriptableObject>("Events", new { EventList = new List<EventScriptableObject> { main, next } });
         Host.Fill(SaveManager.Instance, new { baseContentScriptableObjects = new BaseContentScriptableObject[] { content } });
         var chime = Host.Add<AudioSource>(new GameObject("Chime"), new { m_Clip = ExampleScene.Clip("chime", 1) });
         Host.Fill(EventManagerScript.Instance, new
@@ -56,7 +56,7 @@ public class EventTests : Play
         EventScriptableObject together = Event("Together", new { coEventIsParallel = true, coEventList = new List<EventScriptableObject> { c, d } });
         a.parentEvent = b.parentEvent = inTurn;
         c.parentEvent = d.parentEvent = together;
-        var content = Host.Asset<EventContentScriptalObject>("Events", new { EventList = new List<EventScriptableObject> { inTurn, together } });
+        var content = Host.Asset<EventContentScriptableObject>("Events", new { EventList = new List<EventScriptableObject> { inTurn, together } });
 
         content.activeEvent(inTurn);
         Assert.Equal((State.Active, State.Active, State.NonActive), (inTurn.stateType, a.stateType, b.stateType));
@@ -79,7 +79,7 @@ public class EventTests : Play
     public void ImmediateCompleteCompletesTheEventAtOnce()
     {
         EventScriptableObject found = Event("Found", new { immediateComplete = true, isMain = false });
-        var content = Host.Asset<EventContentScriptalObject>("Events", new { EventList = new List<EventScriptableObject> { found, Event("Other") } });
+        var content = Host.Asset<EventContentScriptableObject>("Events", new { EventList = new List<EventScriptableObject> { found, Event("Other") } });
         content.activeEvent(found);
         Assert.Equal(State.Complete, found.stateType);
         Assert.Equal(1, content.countType(State.Complete, false));

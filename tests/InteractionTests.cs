@@ -106,7 +106,7 @@ public class InteractionTests : Play
         ExampleScene scene = ExampleScene.Build(opening: false);
         var door = Host.Asset<EventScriptableObject>("Door");
         var opened = Host.Asset<EventScriptableObject>("Opened", new { initialStateType = EventScriptableObject.StateType.Complete });
-        Host.Fill(EventManagerScript.Instance, new { eventContentScriptalObject = Host.Asset<EventContentScriptalObject>("Events", new { EventList = new List<EventScriptableObject> { door } }) });
+        Host.Fill(EventManagerScript.Instance, new { eventContentScriptalObject = Host.Asset<EventContentScriptableObject>("Events", new { EventList = new List<EventScriptableObject> { door } }) });
         GameObject lamp = new GameObject("Lamp");
         Host.Add<EventStateAppearScript>(lamp, new { eventStateSets = new[] { new EventStateBaseScript.EventStateSet { eventSO = door, stateType = EventScriptableObject.StateType.Active, inequalitySign = MyCheck.InequalitySign.GE } } });
         Host.Add<EventStateManager>(new GameObject("States"));

@@ -81,7 +81,7 @@ public class MemoTests : Play
         var fuse = Host.Asset<ItemScriptableObject>("Fuse", new { initialNum = 1 });
         Host.Add<SaveManager>(new GameObject("Save"));
         Host.Add<ItemManager>(new GameObject("Items"));
-        Host.Add<EventManagerScript>(new GameObject("Events"), new { eventContentScriptalObject = Host.Asset<EventContentScriptalObject>("Events") });
+        Host.Add<EventManagerScript>(new GameObject("Events"), new { eventContentScriptalObject = Host.Asset<EventContentScriptableObject>("Events") });
         GameObject lamp = new GameObject("Lamp");
         Host.Add<EventStateAppearScript>(lamp, new { eventStateSets = new[] { new EventStateBaseScript.EventStateSet { eventSO = power, stateType = EventScriptableObject.StateType.Complete } } });
         Host.Add<EventStateManager>(new GameObject("States"));

@@ -86,7 +86,7 @@ public class SaveTests : Play
         var contents = new BaseContentScriptableObject[]
         {
             Host.Asset<GlobalVariableContentScriptableObject>("Variables", new { list = new[] { gold } }),
-            Host.Asset<EventContentScriptalObject>("Events", new { EventList = new List<EventScriptableObject> { quest } }),
+            Host.Asset<EventContentScriptableObject>("Events", new { EventList = new List<EventScriptableObject> { quest } }),
             Host.Asset<ItemContentScriptableObject>("Items", new { itemList = new[] { apple } }),
         };
         var manager = Host.Add<SaveManager>(new GameObject("Save"), new { baseContentScriptableObjects = contents });
@@ -109,7 +109,7 @@ public class SaveTests : Play
             baseContentScriptableObjects = new BaseContentScriptableObject[]
             {
                 Host.Asset<GlobalVariableContentScriptableObject>("Variables", new { list = new[] { gold } }),
-                Host.Asset<EventContentScriptalObject>("Events", new { EventList = new List<EventScriptableObject> { quest } }),
+                Host.Asset<EventContentScriptableObject>("Events", new { EventList = new List<EventScriptableObject> { quest } }),
                 Host.Asset<ItemContentScriptableObject>("Items", new { itemList = new[] { apple } }),
             }
         });
@@ -123,7 +123,7 @@ public class SaveTests : Play
         var invalid = Host.Asset<EventScriptableObject>("Invalid", new { guid = "invalid", valid = false });
         var parent = Host.Asset<EventScriptableObject>("Parent", new { guid = "parent", coEventList = new List<EventScriptableObject> { child, invalid } });
         var unsaved = Host.Asset<EventScriptableObject>("Unsaved", new { guid = "unsaved", save = false });
-        var events = Host.Asset<EventContentScriptalObject>("Events", new { EventList = new List<EventScriptableObject> { parent, unsaved } });
+        var events = Host.Asset<EventContentScriptableObject>("Events", new { EventList = new List<EventScriptableObject> { parent, unsaved } });
         child.stateType = EventScriptableObject.StateType.Complete;
         events.Save();
         Assert.True(ES3.KeyExists("parent") && ES3.KeyExists("child"));

@@ -157,7 +157,7 @@ public class SubCommandTests : Play
         var flag = Host.Asset<GlobalVariableBoolScriptableObject>("Flag");
         var count = Host.Asset<GlobalVariableIntScriptableObject>("Count", new { initialValue = 3 });
         GameObject target = new GameObject("Target");
-        Run(Sub<SubSetGvBool>(new { boolSO = flag, value = true }), Sub<SubSetGVInt>(new { intSO = count, calcType = 1, value = 2 }));
+        Run(Sub<SubSetGVBool>(new { boolSO = flag, value = true }), Sub<SubSetGVInt>(new { intSO = count, calcType = 1, value = 2 }));
         Assert.True(flag.value);
         Assert.Equal(5, count.value);
         Run(Sub<SubSetGVInt>(new { intSO = count, value = 9 }));

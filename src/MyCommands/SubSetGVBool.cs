@@ -10,7 +10,7 @@ using GameSystem;
 namespace MyCommands
 {
     [Serializable]
-    public class SubSetGvBool : SubCommand
+    public class SubSetGVBool : SubCommand
     {
         protected enum SetType { VALUE, INSTANCE_ID }
 
