@@ -203,8 +203,8 @@ public class FootStepScript : MonoBehaviour
             // alphamapWidth 512, local x 25 gives mapX 128.
             position = transform.position - terrainPosition;
 
-            int mapX = (int)(((float)tData.alphamapWidth * position.x) / (float)tData.size.x);
-            int mapZ = (int)(((float)tData.alphamapHeight * position.z) / (float)tData.size.z);
+            int mapX = (int)(tData.alphamapWidth * position.x / tData.size.x);
+            int mapZ = (int)(tData.alphamapHeight * position.z / tData.size.z);
 
             // The result is [1,1,layers], so flattening gives one weight per terrain layer, in
             // layer order.

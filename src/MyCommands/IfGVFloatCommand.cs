@@ -31,7 +31,7 @@ namespace MyCommands
             switch (checkType) {
                 case CheckType.VALUE:
                     result = MyCheck.checkValue(
-                        floatSO.value, (float)value, inequalitySign);
+                        floatSO.value, value, inequalitySign);
                 break;
                 case CheckType.GLOVAL_VALUE:
                 if (valueSO != null) {
@@ -43,7 +43,7 @@ namespace MyCommands
                 if (targetObject != null) {
                     
                     result = MyCheck.checkValue(
-                        floatSO.value, (float)targetObject.GetInstanceID(), inequalitySign);
+                        floatSO.value, targetObject.GetInstanceID(), inequalitySign);
                 }
                 break;
             }
