@@ -236,8 +236,7 @@ public class BoardGameManager : MonoBehaviour
             playerTurnImage.SetActive(true);
             opponentTurnImage.SetActive(false);
 
-            Ray ray = new Ray();
-            ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+            Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             if(rayCastEnable)
             {
                 RaycastHit hit;

@@ -16,8 +16,7 @@ public class CanvasPositionScript : MonoBehaviour
         Vector3 screenPoint = Camera.main.WorldToScreenPoint(vector3);
 
         //拡大率
-        float scale = 1;
-        scale = canvasScaler.referenceResolution.x / Screen.width;
+        float scale = canvasScaler.referenceResolution.x / Screen.width;
         // Canvasは画面中心を基準にしている
         Vector3 canvasCenter = canvasScaler.referenceResolution / 2;
 
@@ -35,8 +34,7 @@ public class CanvasPositionScript : MonoBehaviour
         Vector3 screenPoint = Camera.main.WorldToScreenPoint(vector3);
 
         //拡大率
-        float scale = 1;
-        scale = canvasScaler.referenceResolution.x / Screen.width;
+        float scale = canvasScaler.referenceResolution.x / Screen.width;
 
         // Canvasは画面中心を基準にしている
         Vector3 canvasCenter = canvasScaler.referenceResolution / 2;

@@ -71,7 +71,7 @@ public class EnterExitScript : MonoBehaviour
 
             if (InteractionController.Instance != null)
             {
-                InteractionController.Instance?.removeTarget(this);
+                InteractionController.Instance.removeTarget(this);
 
             }
             exitEvent.Invoke();

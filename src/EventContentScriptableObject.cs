@@ -98,7 +98,7 @@ public class EventContentScriptableObject : BaseContentScriptableObject
                 }
             }
         }
-        return num++;
+        return num;
     }
 
     public void activeEvent(EventScriptableObject _eventSO)

@@ -109,7 +109,7 @@ public class EventManagerScript : SingletonMonoBehaviour<EventManagerScript>
     private void playSound()
     {
         if(audioSource != null)
-            audioSource?.Play();
+            audioSource.Play();
     }
 
     protected void talkEvent(string talkMessage)

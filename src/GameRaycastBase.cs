@@ -28,7 +28,7 @@ public class GameRaycastBase : MonoBehaviour
     }
     private void Update()
     {
-        Ray ray = new Ray();
+        Ray ray;
         // Falls back to Camera.main when no camera is assigned.
         if (targetCamera != null){
             ray = targetCamera.ScreenPointToRay(Input.mousePosition);

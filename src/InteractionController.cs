@@ -97,9 +97,7 @@ public class InteractionController : SingletonMonoBehaviour<InteractionControlle
     {
         foreach (EnterExitScript _script in enterExitScripts)
         {
-            float _distance = 0.0f;
-
-            _distance = Vector3.Distance(_script.transform.position, transform.position);
+            float _distance = Vector3.Distance(_script.transform.position, transform.position);
 
             if (_distance < distance)
             {

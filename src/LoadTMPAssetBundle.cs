@@ -24,7 +24,7 @@ public class LoadTMPAssetBundle : MonoBehaviour
             return;
         }
 
-        AssetBundle asset = AssetBundle.LoadFromFile(Path.Combine(filePath));
+        AssetBundle asset = AssetBundle.LoadFromFile(filePath);
 
         if (asset == null)
         {

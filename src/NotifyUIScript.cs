@@ -56,8 +56,7 @@ public class NotifyUIScript : MonoBehaviour
     /// <param name="vector3">スクリーン座標</param>
     /// <returns>UI座標</returns>
     private Vector3 screenCanvas(Vector3 vector3) {
-        float rate = 1;
-        rate = canvasScaler.referenceResolution.x / Screen.width;
+        float rate = canvasScaler.referenceResolution.x / Screen.width;
         Vector3 offset = canvasScaler.referenceResolution / 2;
         return vector3 * rate - offset;
     }

@@ -18,8 +18,7 @@ namespace MyCommands
         /// </summary>
         public static void exportCSV(string fileName, List<string> line)
         {
-            StreamWriter writer;
-            writer = new StreamWriter(fileName, false, Encoding.UTF8);
+            StreamWriter writer = new StreamWriter(fileName, false, Encoding.UTF8);
             foreach (string l in line)
             {
                 writer.WriteLine(l.Replace("\n", "<LF>"));

@@ -16,18 +16,16 @@ namespace MyCommands
         {
 
             List<string> exportLine = new List<string>();
-            SubTalk[] subTalks = FindObjectsByType<SubTalk>(FindObjectsInactive.Include, FindObjectsSortMode.None);
 
             //Labels
             exportLine.Add(createLine("memo1", "memo2", "id", "data1", "data2", "data3", "data4"));
 
             //events
-            foreach (EventScriptableObject subTalk in eventScriptableObjects)
+            foreach (EventScriptableObject eventScriptableObject in eventScriptableObjects)
             {
-                if (subTalk == null) continue;
-                string[] line = {subTalk.eventName,subTalk.guid,subTalk.description,subTalk.memo};
+                if (eventScriptableObject == null) continue;
                 // The event name goes in memo1 and data1, and the guid goes in id.
-                exportLine.Add(createLine(subTalk.eventName, "-", subTalk.guid, subTalk.eventName, subTalk.description, subTalk.memo,subTalk.hint));
+                exportLine.Add(createLine(eventScriptableObject.eventName, "-", eventScriptableObject.guid, eventScriptableObject.eventName, eventScriptableObject.description, eventScriptableObject.memo,eventScriptableObject.hint));
             }
 
 

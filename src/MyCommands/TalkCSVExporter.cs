@@ -18,7 +18,6 @@ namespace MyCommands
             List<string> exportLine = new List<string>();
             // Inactive objects are included, so talk on disabled objects is exported too.
             MyTalkCommands[] myTalkCommands = FindObjectsByType<MyTalkCommands>(FindObjectsInactive.Include, FindObjectsSortMode.None);
-            SubTalk[] subTalks = FindObjectsByType<SubTalk>(FindObjectsInactive.Include, FindObjectsSortMode.None);
 
             //Labels
             exportLine.Add(createLine("memo1", "memo2", "id", "data1", "data2", "data3", "data4"));
@@ -36,10 +35,8 @@ namespace MyCommands
                     {
                         count++;
                         SubTalk subTalk = (SubTalk)sub;
-                        string[] line = {createLine(command.description,count.ToString(),
-                        subTalk.guid, subTalk.talk, "-", "-", "-" )};
-                        // Join over a single element returns it unchanged.
-                        exportLine.Add(String.Join(",", line));
+                        exportLine.Add(createLine(command.description,count.ToString(),
+                        subTalk.guid, subTalk.talk, "-", "-", "-" ));
                     }
                 }
             }
