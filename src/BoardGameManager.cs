@@ -342,36 +342,36 @@ public class BoardGameManager : MonoBehaviour
 
                     List<BoardGameCellScript> mc = new List<BoardGameCellScript>(movableCellList);
 
-                    BoardGameCellScript _c = null;
-                    int _i = 0;
+                    BoardGameCellScript _escapeCell = null;
+                    int _maxDistance = 0;
 
                     foreach (var c in mc)
                     {
-                        bool _b = false;
+                        bool _nearPlayerMan = false;
                         foreach (var p2 in playerMan)
                         {
                             if (piecesDistance(c.position, p2.position) <= 1)
                             {
-                                _b = true;
+                                _nearPlayerMan = true;
                             }
                         }
-                        if (_b == false)
+                        if (_nearPlayerMan == false)
                         {
-                            int _i2 = 0;
+                            int _distance = 0;
                             foreach (var p2 in playerMan)
                             {
-                                _i2 += piecesDistance(c.position, p2.position);
+                                _distance += piecesDistance(c.position, p2.position);
                             }
-                            if (_i < _i2)
+                            if (_maxDistance < _distance)
                             {
-                                _i = _i2;
-                                _c = c;
+                                _maxDistance = _distance;
+                                _escapeCell = c;
                             }
                         }
                     }
-                    if (_c != null)
+                    if (_escapeCell != null)
                     {
-                        movePiece(o, _c);
+                        movePiece(o, _escapeCell);
                         endOpponentTurn();
                         yield break;
                     }
@@ -383,11 +383,11 @@ public class BoardGameManager : MonoBehaviour
         //候補地がある場合
         if (fromCellList.Count > 0)
         {
-            int _i = int.MaxValue;
-            int _i2 = int.MaxValue;
+            int _minReach = int.MaxValue;
+            int _minManDistance = int.MaxValue;
             for (int i = 0; i < fromCellList.Count; i++)
             {
-                bool _b = true;
+                bool _checkmate = true;
                 movePiece(fromCellList[i], moveCellList[i], true);
                 redoCellObjects.Add(new RedoCellObject(moveCellList[i], fromCellList[i]));
 
@@ -397,33 +397,33 @@ public class BoardGameManager : MonoBehaviour
                 if (UnityEngine.Random.Range(0f, 1f) < 0.9f)
                 {
                     //PWにとって最善のコマか
-                    int _j = 0;
-                    int _d = 0;
+                    int _reach = 0;
+                    int _manDistance = 0;
                     foreach (var m in movableCellList)
                     {
                         //PWと移動可能位置の距離を合計
-                        _j += piecesDistance(playerWoman[0].position, m.position);
+                        _reach += piecesDistance(playerWoman[0].position, m.position);
                         //PWの移動可能位置と説OMの距離を合計
                         foreach (var p in opponentMan)
                         {
-                            _d += piecesDistance(m.position, p.position);
+                            _manDistance += piecesDistance(m.position, p.position);
                         }
                     }
-                    if (_j < _i)
+                    if (_reach < _minReach)
                     {
                         _betterCellFrom = fromCellList[i];
                         _betterCellTo = moveCellList[i];
-                        _i = _j;
-                        _i2 = _d;
+                        _minReach = _reach;
+                        _minManDistance = _manDistance;
                     }
                     //PWにとって最善=同じときは位置がOMに一番近いものを採用
-                    else if (_j == _i)
+                    else if (_reach == _minReach)
                     {
-                        if (_d < _i2)
+                        if (_manDistance < _minManDistance)
                         {
                             _betterCellFrom = fromCellList[i];
                             _betterCellTo = moveCellList[i];
-                            _i2 = _d;
+                            _minManDistance = _manDistance;
                         }
                     }
                 }
@@ -433,14 +433,14 @@ public class BoardGameManager : MonoBehaviour
                 foreach (var m in movableCellList)
                 {
                     Debug.Log("CheckMateCheck:PlayerWoman:" + movableCellList.Count);
-                    _b = opponentCheckmateCheck(m, opponentMan);
-                    if (_b == false)
+                    _checkmate = opponentCheckmateCheck(m, opponentMan);
+                    if (_checkmate == false)
                     {
                         break;
                     }
                 }
                 redoPiece();
-                if (_b)
+                if (_checkmate)
                 {
                     Debug.Log("!!PlayerCheckMate(GameEnd)!!");
                     _betterCellFrom = fromCellList[i];
@@ -497,7 +497,7 @@ public class BoardGameManager : MonoBehaviour
                 }
                 foreach (var m in psable)
                 {
-                    bool _b = true;
+                    bool _checkmate = true;
                     movePiece(pc2, m, true);
 
                     redoCellObjects.Add(new RedoCellObject(m, pc2));
@@ -507,12 +507,12 @@ public class BoardGameManager : MonoBehaviour
                     {
                         if (opponentCheckmateCheck(m2, playerMan) == false)
                         {
-                            _b = false;
+                            _checkmate = false;
                             break;
                         }
                     }
                     //あそんでいるOMで脅威を消せるか確認する
-                    if (_b == true)
+                    if (_checkmate == true)
                     {
                         foreach (BoardGameCellScript om in opMen)
                         {
@@ -535,7 +535,7 @@ public class BoardGameManager : MonoBehaviour
                             foreach (var mr in mrCell)
                             {
                                 Debug.Log("Opponent escape check!" + om.position + " / " + mr.position);
-                                bool _b2 = true;
+                                bool _stillCheckmate = true;
                                 movePiece(om, mr, true);
 
                                 redoCellObjects.Add(new RedoCellObject(mr, om));
@@ -546,11 +546,11 @@ public class BoardGameManager : MonoBehaviour
                                     Debug.Log("checkmate OW can:" + m2.position);
                                     if (opponentCheckmateCheck(m2, playerMan) == false)
                                     {
-                                        _b2 = false;
+                                        _stillCheckmate = false;
                                         break;
                                     }
                                 }
-                                if (_b2 == false)
+                                if (_stillCheckmate == false)
                                 {
                                     Debug.Log("Opponent escape checkmate!" + om.position + " / " + mr.position);
                                     redoPiece(2);
@@ -566,7 +566,7 @@ public class BoardGameManager : MonoBehaviour
                     redoPiece();
 
                     //最後の手段---脅威のコマを逃がす
-                    if (_b == true)
+                    if (_checkmate == true)
                     {
                         setCursorWoman(ow.position);
                         foreach (var m2 in movableCellList)
@@ -590,35 +590,35 @@ public class BoardGameManager : MonoBehaviour
         //まだPMが生きてたら そいつに近づけたい ArrowPMに近づけようとしたい
         if (playerMan.Count > 0)
         {
-            var gp = opponentMan[UnityEngine.Random.Range(0, opponentMan.Count)];
+            var _manCell = opponentMan[UnityEngine.Random.Range(0, opponentMan.Count)];
 
             if (UnityEngine.Random.Range(0, 10) >= 4)
             {
-                int _pd = int.MaxValue;
+                int _minDistance = int.MaxValue;
                 foreach (var _om in opponentMan)
                 {
-                    if (_pd > piecesDistance(_om.position, playerWoman[0].position))
+                    if (_minDistance > piecesDistance(_om.position, playerWoman[0].position))
                     {
-                        _pd = piecesDistance(_om.position, playerWoman[0].position);
-                        gp = _om;
+                        _minDistance = piecesDistance(_om.position, playerWoman[0].position);
+                        _manCell = _om;
                     }
                 }
             }
 
-            setCursorMan(gp.position, TurnType.Opponent);
+            setCursorMan(_manCell.position, TurnType.Opponent);
 
-            int _int = int.MaxValue;
+            int _minLineDistance = int.MaxValue;
             List<BoardGameCellScript> _listCell = new List<BoardGameCellScript>();
             foreach (var m in movableCellList)
             {
-                int _int2 = piecesDistance(m.position, playerWoman[0].position, true);
-                if (_int > _int2)
+                int _lineDistance = piecesDistance(m.position, playerWoman[0].position, true);
+                if (_minLineDistance > _lineDistance)
                 {
                     _listCell.Clear();
                     _listCell.Add(m);
-                    _int = _int2;
+                    _minLineDistance = _lineDistance;
                 }
-                else if (_int == _int2)
+                else if (_minLineDistance == _lineDistance)
                 {
                     _listCell.Add(m);
                 }
@@ -629,63 +629,63 @@ public class BoardGameManager : MonoBehaviour
                 Debug.Log("Opponent Better!");
 
                 //進む前にPWとOWに挟み撃ちできないかチェックしたい
-                bool _ob = false;
-                foreach (var om in playerMan)
+                bool _playerManNear = false;
+                foreach (var pm in playerMan)
                 {
-                    if (piecesDistance(opponentWoman[0].position, om.position) <= 2)
+                    if (piecesDistance(opponentWoman[0].position, pm.position) <= 2)
                     {
-                        _ob = true;
+                        _playerManNear = true;
                     }
                 }
 
-                if (_ob)
+                if (_playerManNear)
                 {
-                    int _i = 0;
-                    List<BoardGameCellScript> _l = new List<BoardGameCellScript>();
+                    int _maxReach = 0;
+                    List<BoardGameCellScript> _bestCells = new List<BoardGameCellScript>();
                     //YourpieceとMywomanが近い状態にする
                     foreach (var m in _listCell)  //移動チェック
                     {
-                        movePiece(gp, m, true);
-                        redoCellObjects.Add(new RedoCellObject(m, gp));
+                        movePiece(_manCell, m, true);
+                        redoCellObjects.Add(new RedoCellObject(m, _manCell));
                         setCursorWoman(opponentWoman[0].position);
 
-                        int _i2 = 0;
+                        int _reach = 0;
                         foreach (var mc in movableCellList)
                         {
-                            _i2 += piecesDistance(opponentWoman[0].position, mc.position);
+                            _reach += piecesDistance(opponentWoman[0].position, mc.position);
                         }
-                        if (_i < _i2)
+                        if (_maxReach < _reach)
                         {
-                            _i = _i2;
-                            _l.Clear();
-                            _l.Add(m);
+                            _maxReach = _reach;
+                            _bestCells.Clear();
+                            _bestCells.Add(m);
                         }
-                        else if (_i == _i2)
+                        else if (_maxReach == _reach)
                         {
-                            _l.Add(m);
+                            _bestCells.Add(m);
                         }
                         redoPiece();
                     }
 
-                    if (_l.Count > 0)
+                    if (_bestCells.Count > 0)
                     {
-                        movePiece(gp, _l[UnityEngine.Random.Range(0, _l.Count)]);
+                        movePiece(_manCell, _bestCells[UnityEngine.Random.Range(0, _bestCells.Count)]);
                     }
                     else
                     {
-                        movePiece(gp, _listCell[UnityEngine.Random.Range(0, _listCell.Count)]);
+                        movePiece(_manCell, _listCell[UnityEngine.Random.Range(0, _listCell.Count)]);
                     }
                 }
                 else
                 {
-                    movePiece(gp, _listCell[UnityEngine.Random.Range(0, _listCell.Count)]);
+                    movePiece(_manCell, _listCell[UnityEngine.Random.Range(0, _listCell.Count)]);
                 }
             }
             else
             //Arrowがいない場合---迷子だったらランダムに動く
             {
-                setCursorMan(gp.position, TurnType.Opponent);
-                if (movableCellList.Count > 0) movePiece(gp, movableCellList[UnityEngine.Random.Range(0, movableCellList.Count)]);
+                setCursorMan(_manCell.position, TurnType.Opponent);
+                if (movableCellList.Count > 0) movePiece(_manCell, movableCellList[UnityEngine.Random.Range(0, movableCellList.Count)]);
             }
             endOpponentTurn();
             yield break;
@@ -749,14 +749,14 @@ public class BoardGameManager : MonoBehaviour
         opponentTurn = false;
     }
     //フレイムXとYの距離を取得
-    protected int piecesDistance(Vector2Int _f, Vector2Int _t, bool _b = false)
+    protected int piecesDistance(Vector2Int _f, Vector2Int _t, bool _line = false)
     {
         var val = _f - _t;
         int x = Mathf.Abs(val.x);
         int y = Mathf.Abs(val.y);
 
         //直線のみ
-        if (_b)
+        if (_line)
         {
             return x + y;
         }
