@@ -27,8 +27,6 @@ public class DynamicBoneAttacherScript : MonoBehaviour
             return;
         }
 
-        var transforms = targetBoneRootObject.GetComponentsInChildren<Transform>();
-
         foreach (var dynamicBone in dynamicBoneObjects)
         {
             dynamicBone.targetTransform = BoneSearchScript.searchBone(targetBoneRootObject, dynamicBone.boneName);

@@ -224,7 +224,6 @@ public class FootStepScript : MonoBehaviour
             {
                 // The second layer must weigh above 0 and strictly below maxValue. If none does,
                 // maxIndex stays on the top layer and no extra sound plays.
-                int subGroundIndex = 0;
                 float secondValue = 0;
                 for (int i = 0; i < floatArrayValue.Length; ++i)
                 {
@@ -235,7 +234,7 @@ public class FootStepScript : MonoBehaviour
                     }
                 }
 
-                subGroundIndex = tagToIndex[terrainLayerToTag[maxIndex]];
+                int subGroundIndex = tagToIndex[terrainLayerToTag[maxIndex]];
                 if (groundIndex != subGroundIndex)
                 {
                     // Tags that share one clip array are not played twice.

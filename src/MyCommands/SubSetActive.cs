@@ -38,7 +38,7 @@ namespace MyCommands
         // エディタ上で表示される説明
         public override string getDescription()
         {
-            string activeString = "";
+            string activeString;
             if (toggle) {
                 activeString = "toggle";
             }

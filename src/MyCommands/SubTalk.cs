@@ -28,9 +28,6 @@ namespace MyCommands
 
         public override IEnumerator Action(GameObject target)
         {
-            // Returns the first LocalVariableGameObjectScript on this object whose id is
-            // "character", or null if there is none.
-            LocalVariableGameObjectScript localVariableGameObjectScript= searchCharacterGameObject();
             string message = talk;
             //Csv確認
             if (CSVImporter.Instance != null)
