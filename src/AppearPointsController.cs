@@ -72,15 +72,15 @@ public class AppearPointsController : MonoBehaviour
 
         public bool eventCheck()
         {
-            bool b = true;
+            bool result = true;
             if (eso != null)
             {
                 if (eso.stateType != stateType)
                 {
-                    b = false;
+                    result = false;
                 }
             }
-            return b;
+            return result;
         }
     }
 
@@ -101,7 +101,7 @@ public class AppearPointsController : MonoBehaviour
         {
             if (apps.valid)
             {
-                bool flag = false;
+                bool appeared = false;
                 foreach (AppearPointBase apob in apps.apperPointBases)
                 {
                     if (apob.apperPoint != null)
@@ -111,7 +111,7 @@ public class AppearPointsController : MonoBehaviour
                 }
                 foreach (AppearPointBase apob in apps.apperPointBases)
                 {
-                    if (!flag)
+                    if (!appeared)
                     {
                         /*
                          * 条件式 eventFlag==false,(event check==true)
@@ -119,7 +119,7 @@ public class AppearPointsController : MonoBehaviour
                         */
                         if (!apob.eventFlag || apob.eventCheck())	//event flag is only check flag
                         {
-                            flag = true;
+                            appeared = true;
                             //apoint引数がnullならインスタンスを非表示にする
                             if (apob.apperPoint == null)
                             {
@@ -165,7 +165,7 @@ public class AppearPointsController : MonoBehaviour
                         }
                     }
                 }
-                if (!flag)
+                if (!appeared)
                 {
                     if (apps.instanceObject != null)
                     {

@@ -126,13 +126,13 @@ public class AudioManager : MonoBehaviour
 
     private IEnumerator fadeBGMCoroutine(float _to, float _duration)
     {
-        float _f = _to-SourceBGM.volume;
+        float _change = _to-SourceBGM.volume;
         float max = (SourceBGM.volume > _to) ? SourceBGM.volume : _to;
         float min = (SourceBGM.volume < _to) ? SourceBGM.volume : _to;
         while (SourceBGM.volume != _to)
         {
             yield return null;
-            SourceBGM.volume = Mathf.Clamp(SourceBGM.volume + _f * Time.deltaTime / _duration, min, max);
+            SourceBGM.volume = Mathf.Clamp(SourceBGM.volume + _change * Time.deltaTime / _duration, min, max);
         }
         yield return true;
     }

@@ -751,9 +751,9 @@ public class BoardGameManager : MonoBehaviour
     //フレイムXとYの距離を取得
     protected int piecesDistance(Vector2Int _f, Vector2Int _t, bool _line = false)
     {
-        var val = _f - _t;
-        int x = Mathf.Abs(val.x);
-        int y = Mathf.Abs(val.y);
+        var diff = _f - _t;
+        int x = Mathf.Abs(diff.x);
+        int y = Mathf.Abs(diff.y);
 
         //直線のみ
         if (_line)

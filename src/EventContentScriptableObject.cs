@@ -80,25 +80,25 @@ public class EventContentScriptableObject : BaseContentScriptableObject
 
     public int countType(EventScriptableObject.StateType stateType, bool all = true)
     {
-        int num = 0;
+        int count = 0;
         foreach (EventScriptableObject eso in EventList)
         {
             if (eso.stateType == stateType)
             {
                 if (all)
                 {
-                    num++;
+                    count++;
                 }
                 else
                 {
                     if (!eso.isMain)
                     {
-                        num++;
+                        count++;
                     }
                 }
             }
         }
-        return num;
+        return count;
     }
 
     public void activeEvent(EventScriptableObject _eventSO)

@@ -56,10 +56,10 @@ public class ItemDetailUIScript : SingletonMonoBehaviour<ItemDetailUIScript>
         Debug.Log("w:" + defaultSize.ToString());
         while (defaultSize != windowImage.rectTransform.sizeDelta)
         {
-            float f = Mathf.Clamp(windowImage.rectTransform.sizeDelta.x + (defaultSize.x / step), 0f, defaultSize.x);
-            float f2 = Mathf.Clamp(windowImage.rectTransform.sizeDelta.y + (defaultSize.y / step), 0f, defaultSize.y);
-            Debug.Log("w2:" + f.ToString() + "/" + f2.ToString());
-            windowImage.rectTransform.sizeDelta = new Vector2(f, f2);
+            float width = Mathf.Clamp(windowImage.rectTransform.sizeDelta.x + (defaultSize.x / step), 0f, defaultSize.x);
+            float height = Mathf.Clamp(windowImage.rectTransform.sizeDelta.y + (defaultSize.y / step), 0f, defaultSize.y);
+            Debug.Log("w2:" + width.ToString() + "/" + height.ToString());
+            windowImage.rectTransform.sizeDelta = new Vector2(width, height);
             yield return null;
         }
         yield return true;
