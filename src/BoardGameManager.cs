@@ -199,7 +199,7 @@ public class BoardGameManager : MonoBehaviour
                     bool putEnd = false;
                     while (putEnd == false)
                     {
-                        var r = UnityEngine.Random.Range(0, 7);
+                        var r = UnityEngine.Random.Range(0, cells.GetLength(1));
                         if (cells[p.position.y, r].pieceScripts == null)
                         {
                             cells[p.position.y, r].pieceScripts = p.pieceObject;
