@@ -66,7 +66,6 @@ public class CSVImporter : SingletonMonoBehaviour<CSVImporter>
                         dic.Add(_lineCSV[2], _changeWord);
                     }
                 }
-                reader.Close();
             }
             else
             {
