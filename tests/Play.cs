@@ -80,7 +80,6 @@ public abstract class Play : IDisposable
     {
         var unityEvent = Sub<SubUnityEvent>();
         MySubCommands step = Subs(unityEvent);
-        Host.Fill(unityEvent, new { unityEvent = new UnityEngine.Events.UnityEvent() });
         Host.Listen(Field<UnityEngine.Events.UnityEvent>(unityEvent, "unityEvent"), (UnityEngine.Events.UnityAction)(() => calls.Add(name)));
         return step;
     }
